@@ -767,7 +767,7 @@ public class BootMenu : UIBase
         }
     }
 
-    private static T[] toMasterArray<T>(MasterParam param)
+    public static T[] toMasterArray<T>(MasterParam param)
     {
         if (md5Check(param.json, param.hash))
         {

@@ -1,0 +1,121 @@
+// The start: Unity's part for the game's code. Opens a scene, then reads commands, one a line:
+// wait <seconds>, tap|press|release <object>, drag <object> <dx> <dy>, key <KeyCode>, gui <text>,
+// open <Scene>, show [object], quit. An object is named by its name or its path.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+static class Program
+{
+	static int Main(string[] args)
+	{
+		if (args.Length != 1) { Console.Error.WriteLine("usage: ./play <Scene>"); return 2; }
+		Console.OutputEncoding = Encoding.UTF8;
+		if (!Open(args[0])) return 1;
+		Engine.Step();
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#")) continue;
+			Console.WriteLine("> " + line.Trim());
+			string arg = w.Length > 1 ? w[1] : "";
+			if (w[0] == "quit") break;
+			try { Run(w[0], arg); }
+			catch (Exception e) { Console.WriteLine("! " + e.Message); }
+		}
+		return 0;
+	}
+
+	/// <summary>A view whose root is a UIBase menu opens through UIManager; any other is instantiated.</summary>
+	static bool Open(string scene)
+	{
+		var prefab = Resources.Load<GameObject>(scene);
+		if (prefab == null) { Console.Error.WriteLine("no view Resources/" + scene + ".json"); return false; }
+		if (prefab.GetComponent<UIBase>() != null) UIManager.NextScene(scene);
+		else ((GameObject)UnityEngine.Object.Instantiate(prefab)).name = scene;
+		return true;
+	}
+
+	static void Run(string command, string arg)
+	{
+		switch (command)
+		{
+			case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return;
+			case "tap":
+				var target = Find(arg);
+				Engine.PressMouse(true);
+				Engine.PressMouse(false);
+				if (!UICamera.Click(target)) Console.WriteLine("! " + arg + " is not hit");
+				break;
+			case "press": Engine.PressMouse(true); UICamera.Press(Find(arg), true); break;
+			case "release": Engine.PressMouse(false); UICamera.Press(Find(arg), false); break;
+			case "drag":
+				string[] a = arg.Split(' ');
+				var go = Find(a[0]);
+				var delta = new Vector2(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture));
+				Engine.PressMouse(true); UICamera.Press(go, true); Engine.Step();
+				Engine.MoveMouse(delta); UICamera.Drag(go, delta); Engine.Step();
+				Engine.PressMouse(false); UICamera.Press(go, false);
+				break;
+			case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); break;
+			case "gui": GUILayout.Click(arg); break;
+			case "open": UIManager.NextScene(arg); break;
+			case "show": Show(arg); return;
+			default: Console.WriteLine("! unknown command"); return;
+		}
+		Engine.Step();
+	}
+
+	static GameObject Find(string name)
+	{
+		foreach (var root in Engine.Roots)
+		{
+			var t = root.name == name ? root.transform : root.transform.Find(name) ?? Search(root.transform, name);
+			if (t != null) return t.gameObject;
+		}
+		throw new Exception("no object " + name);
+	}
+
+	static Transform Search(Transform t, string name)
+	{
+		foreach (Transform c in t)
+		{
+			if (c.name == name && c.gameObject.activeInHierarchy) return c;
+			var found = Search(c, name);
+			if (found != null) return found;
+		}
+		return null;
+	}
+
+	static void Show(string name)
+	{
+		foreach (var root in name == "" ? Engine.Roots : new[] { Find(name) }) Print(root.transform, 0);
+		foreach (var control in GUILayout.Controls) Console.WriteLine("  " + control);
+	}
+
+	/// <summary>The active objects with what a player would see of them.</summary>
+	static void Print(Transform t, int depth)
+	{
+		if (!t.gameObject.activeSelf) return;
+		var s = new StringBuilder(new string(' ', depth * 2) + t.name);
+		var label = t.GetComponent<UILabel>();
+		if (label != null) s.Append(" \"" + label.text.Replace("\n", "\\n") + "\"");
+		var sprite = t.GetComponent<UISprite>();
+		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) s.Append(" [" + sprite.spriteName + "]");
+		if (sprite != null && sprite.fillAmount < 1) s.Append(" fill " + sprite.fillAmount.ToString("0.##"));
+		var texture = t.GetComponent<UITexture>();
+		if (texture != null) s.Append(" texture " + (texture.mainTexture != null ? texture.mainTexture.name : "none"));
+		var rect = t.GetComponent<UIRect>();
+		var fade = t.GetComponent<TweenAlpha>();
+		float alpha = rect != null ? rect.alpha : fade != null ? fade.value : 1;
+		if (alpha < 0.995f) s.Append(" alpha " + alpha.ToString("0.##"));
+		if (t.GetComponent<TweenPosition>() != null) s.Append(" pos " + t.localPosition);
+		if (t.GetComponent<TweenScale>() != null) s.Append(" scale " + t.localScale);
+		if (t.GetComponent<TweenRotation>() != null) s.Append(" rot " + t.localEulerAngles);
+		Console.WriteLine(s);
+		foreach (Transform c in t) Print(c, depth + 1);
+	}
+}

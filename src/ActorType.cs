@@ -1,0 +1,7 @@
+/// <summary>
+/// アクターの種類
+/// </summary>
+public enum ActorType
+{
+	PLAYER_BULLET
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// アバターパーツの管理
+/// </summary>
+public class AvatarPartsManager : LoadingManager<AvatarPartsManager>
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// BGM番号
+/// </summary>
+public enum BgmNo
+{
+	TITLE,
+	HOME
+}

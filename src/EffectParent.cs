@@ -1,0 +1,9 @@
+/// <summary>
+/// エフェクトの親
+/// </summary>
+public enum EffectParent
+{
+	ACTOR,
+	ACTOR_RIGHT_HAND,
+	WORLD
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// 素材アイコン
+/// </summary>
+public class FactoryMaterialIcon : MonoBehaviour
+{
+	public void setIcon(MaterialType type, int rarity)
+	{
+	}
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// 移動の種類
+/// </summary>
+public enum ForceType
+{
+	STOP,
+	ABSOLUTE_STOP,
+	UP_FORCE,
+	DOWN_FORCE,
+	FORWARD_FORCE,
+	BACK_FORCE,
+	UP_VELOCITY,
+	DOWN_VELOCITY,
+	FORWARD_VELOCITY,
+	BACK_VELOCITY
+}

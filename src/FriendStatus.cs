@@ -1,0 +1,9 @@
+/// <summary>
+/// フレンド関係
+/// </summary>
+public enum FriendStatus
+{
+	NONE,
+	REQUEST,
+	FRIEND
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 性別
+/// </summary>
+public enum GenderType
+{
+	MALE,
+	FEMALE
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 魔神マスタの管理
+/// </summary>
+public class GenieMasterManager : LoadingManager<GenieMasterManager>
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// キャラクター一覧
+/// </summary>
+public class GetCharactersResponseParam
+{
+	public UserCharacterParam[] characters;
+}

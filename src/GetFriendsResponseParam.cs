@@ -1,0 +1,7 @@
+/// <summary>
+/// フレンド一覧
+/// </summary>
+public class GetFriendsResponseParam
+{
+	public OtherUserParam[] friends;
+}

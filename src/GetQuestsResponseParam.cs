@@ -1,0 +1,7 @@
+/// <summary>
+/// クエストの進行状況一覧
+/// </summary>
+public class GetQuestsResponseParam
+{
+	public UserQuestParam[] quests;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// アクターの移動
+/// </summary>
+public class LMD_Move : MonoBehaviour
+{
+	/// <summary>
+	/// 指定の速さと向きで動かす
+	/// </summary>
+	public void Do(float speed, Vector3 direction, bool isLocal)
+	{
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// マスタの json の中身
+/// </summary>
+public class MasterData<T>
+{
+	public T[] data;
+}

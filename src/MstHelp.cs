@@ -1,0 +1,7 @@
+/// <summary>
+/// ヘルプマスタ
+/// </summary>
+public class MstHelp
+{
+	public int version;
+}

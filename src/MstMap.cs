@@ -1,0 +1,9 @@
+/// <summary>
+/// 宝の地図マスタ
+/// </summary>
+public class MstMap
+{
+	public int id;
+	public string name;
+	public int map_genre;
+}

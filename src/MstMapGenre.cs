@@ -1,0 +1,9 @@
+/// <summary>
+/// 宝の地図のジャンルマスタ
+/// </summary>
+public class MstMapGenre
+{
+	public int id;
+	public string name;
+	public QuestGenre quest_genre;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 素材マスタ
+/// </summary>
+public class MstMaterial
+{
+	public int id;
+	public int rarity;
+	public int type;
+}

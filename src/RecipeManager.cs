@@ -1,0 +1,6 @@
+/// <summary>
+/// レシピの管理
+/// </summary>
+public class RecipeManager : LoadingManager<RecipeManager>
+{
+}

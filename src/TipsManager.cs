@@ -1,0 +1,6 @@
+/// <summary>
+/// Tips の管理
+/// </summary>
+public class TipsManager : LoadingManager<TipsManager>
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 装備
+/// </summary>
+public class UserEquipParam
+{
+	public int equip_id;
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 所持素材
+/// </summary>
+public class UserMaterialParam
+{
+	public int material_id;
+	public int number;
+}

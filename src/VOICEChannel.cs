@@ -1,0 +1,10 @@
+/// <summary>
+/// ボイスのチャンネル
+/// </summary>
+public class VOICEChannel
+{
+	public enum VoiceCategory
+	{
+		ATTACK_START
+	}
+}

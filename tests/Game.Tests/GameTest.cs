@@ -80,11 +80,32 @@ public abstract class GameTest : IDisposable
 		Assert.True(condition(), "timed out");
 	}
 
+	/// <summary>Opens a screen through UIManager, as the Player's open command does, and runs a second.</summary>
+	protected static void Open(string scene)
+	{
+		UIManager.NextScene(scene);
+		Engine.Run(1);
+	}
+
+	/// <summary>A touch on the object (also a mouse click), then one frame.</summary>
 	protected static void Tap(string path)
 	{
+		Engine.PressMouse(true);
+		Engine.PressMouse(false);
 		Assert.True(UICamera.Click(Find(path)), path + " is not hit");
 		Engine.Step();
 	}
+
+	/// <summary>Press, drag by the offset and release, a frame each, as the Player's drag command does.</summary>
+	protected static void Drag(string path, float dx, float dy)
+	{
+		var go = Find(path);
+		Engine.PressMouse(true); UICamera.Press(go, true); Engine.Step();
+		Engine.MoveMouse(new Vector2(dx, dy)); UICamera.Drag(go, new Vector2(dx, dy)); Engine.Step();
+		Engine.PressMouse(false); UICamera.Press(go, false); Engine.Step();
+	}
+
+	protected static string Label(string path) { return Find<UILabel>(path).text; }
 
 	/// <summary>Logs in and loads the masters through the same own calls that BootMenu makes.</summary>
 	protected static void Login()

@@ -18,7 +18,13 @@ public class ActorManager : LoadingManager<ActorManager>
 	/// </summary>
 	public static ActorMenuPlayer CreateActorForMenu(ActorName actorName, Transform parent, Vector3? position, Quaternion? rotation)
 	{
-		return null;
+		GameObject obj = new GameObject("Actor_" + actorName);
+		ActorMenuPlayer actor = obj.AddComponent<ActorMenuPlayer>();
+		actor.PartsChange = obj.AddComponent<LMD_PartsChange>();
+		obj.transform.SetParent(parent, false);
+		obj.transform.localPosition = position ?? Vector3.zero;
+		obj.transform.localRotation = rotation ?? Quaternion.identity;
+		return actor;
 	}
 
 	/// <summary>

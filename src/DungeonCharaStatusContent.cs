@@ -11,7 +11,19 @@ public class DungeonCharaStatusContent : MonoBehaviour
 	// 魔神 3 体分の欄
 	public DungeonMajinContent[] MajinContents;
 
+	[SerializeField]
+	private UILabel nameLabel;
+
+	/// <summary>
+	/// 名前を出し、魔神のいない欄は隠す
+	/// </summary>
 	public void SetCharacterParam(UserCharacterParam param)
 	{
+		this.nameLabel.text = param.name;
+		UserMajinParam[] majins = new UserMajinParam[] { param.majin1, param.majin2, param.majin3 };
+		for (int i = 0; i < this.MajinContents.Length; i++)
+		{
+			this.MajinContents[i].gameObject.SetActive(majins[i] != null);
+		}
 	}
 }

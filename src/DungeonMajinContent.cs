@@ -10,5 +10,6 @@ public class DungeonMajinContent : MonoBehaviour
 	/// </summary>
 	public void SetLabel(string title, int value)
 	{
+		GetComponent<UILabel>().text = title + " " + value;
 	}
 }

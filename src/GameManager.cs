@@ -28,18 +28,44 @@ public class GameManager : MonoBehaviour
 	// 乱入したルーム名
 	public static string ConnectiongRoomName;
 
+	// 使うキャラクター、協力プレイできるか、入るルーム (空なら新しく作る)
+	public static ActorName PlayerActor;
+	public static bool IsMulti;
+	public static string Room;
+
 	/// <summary>
-	/// クエストを始める
+	/// クエストを始める: 開始を通信し、返ったゲームを CurrentGameData に持つ
 	/// </summary>
 	public static void Initialize(int questId, ActorName actorName, bool isMulti, string room)
 	{
+		QuestID = questId;
+		PlayerActor = actorName;
+		IsMulti = isMulti;
+		Room = room;
+		CurrentGameData = null;
+		ModelManager.SetCoroutine(ModelManager.MenuDataModel.StartQuest(questId, delegate(StartQuestResponseParam res)
+		{
+			CurrentGameData = res;
+		}));
 	}
 
 	/// <summary>
-	/// ルームに入る
+	/// ルームに入る: 募集中のルームにあれば onSuccess、無ければ onFail
 	/// </summary>
 	public static IEnumerator ConnectTargetRoom(string room, Action onSuccess, Action onFail)
 	{
-		yield break;
+		bool found = false;
+		yield return ModelManager.SetCoroutine(ModelManager.MenuDataModel.GetRooms(delegate(GetRoomsResponseParam res)
+		{
+			found = Array.Exists(res.rooms, r => r.room == room);
+		}));
+		if (found)
+		{
+			onSuccess();
+		}
+		else
+		{
+			onFail();
+		}
 	}
 }

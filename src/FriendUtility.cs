@@ -10,6 +10,6 @@ public static class FriendUtility
 
 	public static Coroutine GetFriendsAPI(MonoBehaviour owner, FriendStatus[] statuses)
 	{
-		return null;
+		return owner.StartCoroutine(ModelManager.MenuDataModel.GetFriends(statuses, res => GetFriendsResult = res));
 	}
 }

@@ -198,8 +198,10 @@ public class MenuDataModel : APIBase
 
 	public IEnumerator EndQuest(int gameId, int coin, int geniePoint, int commonDrop, int rareDrop, bool isCleared, int[] missions, Action<EndGameResponseParam> callback)
 	{
-		return Request("end_quest", Form("guid", Guid, "game_id", gameId, "coin", coin, "genie_point", geniePoint, "common_drop", commonDrop,
-			"rare_drop", rareDrop, "cleared", isCleared, "missions", string.Join(",", missions)), callback);
+		object[] fields = { "guid", Guid, "game_id", gameId, "coin", coin, "genie_point", geniePoint, "common_drop", commonDrop,
+			"rare_drop", rareDrop, "cleared", isCleared, "missions", string.Join(",", missions) };
+		Debug.Log("end_quest " + string.Join(" ", fields.Skip(2)));
+		return Request("end_quest", Form(fields), callback);
 	}
 
 	#endregion

@@ -5,9 +5,9 @@ using UnityEngine;
 /// </summary>
 public class Config
 {
-	public static float bgmVolume;
-	public static float seVolume;
-	public static float voiceVolume;
+	public static float bgmVolume = 1f;
+	public static float seVolume = 1f;
+	public static float voiceVolume = 1f;
 	public static int systemVoiceCounter;
 	public static int version;
 	public static string inviteCode_For_ContactUs;

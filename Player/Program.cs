@@ -113,6 +113,7 @@ static class Program
 		float alpha = rect != null ? rect.alpha : fade != null ? fade.value : 1;
 		if (alpha < 0.995f) s.Append(" alpha " + alpha.ToString("0.##"));
 		if (t.GetComponent<TweenPosition>() != null) s.Append(" pos " + t.localPosition);
+		if (t.GetComponent<Rigidbody>() != null) s.Append(" pos " + t.position);
 		if (t.GetComponent<TweenScale>() != null) s.Append(" scale " + t.localScale);
 		if (t.GetComponent<TweenRotation>() != null) s.Append(" rot " + t.localEulerAngles);
 		Console.WriteLine(s);

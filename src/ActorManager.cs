@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -10,7 +12,12 @@ public class ActorManager : LoadingManager<ActorManager>
 	/// </summary>
 	public static LMD_Actor CreateActor(ActorName actorName, ActorType actorType, Transform parent, Vector3 position, Quaternion? rotation = null)
 	{
-		return null;
+		LMD_Actor actor = ((GameObject)Instantiate(Instance.actors[actorName])).GetComponent<LMD_Actor>();
+		actor.name = actorName.ToString();
+		actor.MyTransform.SetParent(parent, false);
+		actor.MyTransform.localPosition = position;
+		actor.MyTransform.localRotation = rotation ?? Quaternion.identity;
+		return actor;
 	}
 
 	/// <summary>
@@ -26,6 +33,7 @@ public class ActorManager : LoadingManager<ActorManager>
 	/// </summary>
 	public static void LoadActor(ActorName actorName)
 	{
+		Instance.StartCoroutine(Instance.ReadActor(actorName));
 	}
 
 	/// <summary>
@@ -33,6 +41,18 @@ public class ActorManager : LoadingManager<ActorManager>
 	/// </summary>
 	public static bool IsLoading()
 	{
-		return false;
+		return Instance.loadingCount > 0;
+	}
+
+	// 読み込んだアクターの元 (弾はどれも Resources/Bullet、ほかはアクター名のビュー)
+	private Dictionary<ActorName, GameObject> actors = new Dictionary<ActorName, GameObject>();
+	private int loadingCount;
+
+	private IEnumerator ReadActor(ActorName actorName)
+	{
+		loadingCount++;
+		yield return null;
+		actors[actorName] = Resources.Load<GameObject>(actorName.ToString().Contains("BULLET") ? "Bullet" : actorName.ToString());
+		loadingCount--;
 	}
 }

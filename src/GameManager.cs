@@ -22,8 +22,19 @@ public class GameManager : MonoBehaviour
 	// 協力プレイの仲間 (ユーザーID → ユーザー)
 	public static Dictionary<string, UserParam> CoopPlayerParamDic = new Dictionary<string, UserParam>();
 
-	// ゲーム世界の親
-	public static Transform worldTrans;
+	// ゲーム世界の親 (最初に使ったとき作る)
+	private static Transform world;
+	public static Transform worldTrans
+	{
+		get
+		{
+			if (world == null)
+			{
+				world = new GameObject("World").transform;
+			}
+			return world;
+		}
+	}
 
 	// 乱入したルーム名
 	public static string ConnectiongRoomName;

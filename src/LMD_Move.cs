@@ -6,9 +6,10 @@ using UnityEngine;
 public class LMD_Move : MonoBehaviour
 {
 	/// <summary>
-	/// 指定の速さと向きで動かす
+	/// 指定の速さと向きで動かす (isLocal なら向きはアクターの向きから見たもの)
 	/// </summary>
 	public void Do(float speed, Vector3 direction, bool isLocal)
 	{
+		rigidbody.velocity = (isLocal ? transform.rotation * direction : direction) * speed;
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -5,11 +6,24 @@ using UnityEngine;
 /// </summary>
 public class LMD_PartsChange : MonoBehaviour
 {
+	private bool isChanging;
+
 	/// <summary>
-	/// 体を作る
+	/// 体を作る (次のフレームで組み上がる)
 	/// </summary>
 	public void CreateBody(ActorName actorName, bool isEquip)
 	{
+		isChanging = true;
+		StartCoroutine(Build(actorName));
+	}
+
+	private IEnumerator Build(ActorName actorName)
+	{
+		yield return null;
+
+		// アバターパーツは置き物なので、体も装備もひとつの Body にまとめる
+		new GameObject("Body_" + actorName).transform.SetParent(transform, false);
+		isChanging = false;
 	}
 
 	/// <summary>
@@ -17,6 +31,6 @@ public class LMD_PartsChange : MonoBehaviour
 	/// </summary>
 	public bool IsChanging()
 	{
-		return false;
+		return isChanging;
 	}
 }

@@ -114,8 +114,8 @@ static class Program
 		if (alpha < 0.995f) s.Append(" alpha " + alpha.ToString("0.##"));
 		if (t.GetComponent<TweenPosition>() != null) s.Append(" pos " + t.localPosition);
 		if (t.GetComponent<Rigidbody>() != null) s.Append(" pos " + t.position);
-		if (t.GetComponent<TweenScale>() != null) s.Append(" scale " + t.localScale);
-		if (t.GetComponent<TweenRotation>() != null) s.Append(" rot " + t.localEulerAngles);
+		if (t.GetComponent<TweenScale>() != null || t.localScale != Vector3.one) s.Append(" scale " + t.localScale);
+		if (t.GetComponent<TweenRotation>() != null || t.localEulerAngles != Vector3.zero) s.Append(" rot " + t.localEulerAngles);
 		Console.WriteLine(s);
 		foreach (Transform c in t) Print(c, depth + 1);
 	}

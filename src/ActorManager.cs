@@ -25,12 +25,11 @@ public class ActorManager : LoadingManager<ActorManager>
 	/// </summary>
 	public static ActorMenuPlayer CreateActorForMenu(ActorName actorName, Transform parent, Vector3? position, Quaternion? rotation)
 	{
-		GameObject obj = new GameObject("Actor_" + actorName);
-		ActorMenuPlayer actor = obj.AddComponent<ActorMenuPlayer>();
-		actor.PartsChange = obj.AddComponent<LMD_PartsChange>();
-		obj.transform.SetParent(parent, false);
-		obj.transform.localPosition = position ?? Vector3.zero;
-		obj.transform.localRotation = rotation ?? Quaternion.identity;
+		ActorMenuPlayer actor = ((GameObject)Instantiate(Instance.actors[ActorName.MENU_PLAYER])).GetComponent<ActorMenuPlayer>();
+		actor.name = actorName.ToString();
+		actor.MyTransform.SetParent(parent, false);
+		actor.MyTransform.localPosition = position ?? Vector3.zero;
+		actor.MyTransform.localRotation = rotation ?? Quaternion.identity;
 		return actor;
 	}
 

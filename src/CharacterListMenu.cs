@@ -17,7 +17,7 @@ public class CharacterListMenu : MonoBehaviour
 			UserCharacterParam chara = Array.Find(ModelManager.UserDataModel.uParam.characters, c => c.character_id == (int)a);
 			GameObject obj = (GameObject)Instantiate(row);
 			obj.transform.SetParent(row.transform.parent, false);
-			obj.name = a.ToString();
+			obj.name = "Row_" + a;
 			obj.GetComponent<UILabel>().text = (a == nowActor ? "▶ " : string.Empty) + chara.name + " Lv." + chara.level;
 			EventDelegate.Set(obj.GetComponent<UIButton>().onClick, delegate
 			{

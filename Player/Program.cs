@@ -83,6 +83,7 @@ static class Program
 	{
 		foreach (Transform c in t)
 		{
+			if (c.localScale == Vector3.zero) continue;
 			if (c.name == name && c.gameObject.activeInHierarchy) return c;
 			var found = Search(c, name);
 			if (found != null) return found;
@@ -93,13 +94,14 @@ static class Program
 	static void Show(string name)
 	{
 		foreach (var root in name == "" ? Engine.Roots : new[] { Find(name) }) Print(root.transform, 0);
+		if (name != "") { var t = Find(name).transform; Console.WriteLine("  at " + t.position + " rot " + t.eulerAngles + " scale " + t.localScale); }
 		foreach (var control in GUILayout.Controls) Console.WriteLine("  " + control);
 	}
 
 	/// <summary>The active objects with what a player would see of them.</summary>
 	static void Print(Transform t, int depth)
 	{
-		if (!t.gameObject.activeSelf) return;
+		if (!t.gameObject.activeSelf || t.localScale == Vector3.zero) return;
 		var s = new StringBuilder(new string(' ', depth * 2) + t.name);
 		var label = t.GetComponent<UILabel>();
 		if (label != null) s.Append(" \"" + label.text.Replace("\n", "\\n") + "\"");

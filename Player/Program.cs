@@ -43,7 +43,8 @@ static class Program
 	{
 		switch (command)
 		{
-			case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return;
+			// the clock moves on as on a device, so countdowns that read DateTime.Now go down too
+			case "wait": float s = float.Parse(arg, CultureInfo.InvariantCulture); System.Threading.Thread.Sleep((int)(s * 1000)); Engine.Run(s); return;
 			case "tap":
 				var target = Find(arg);
 				Engine.PressMouse(true);

@@ -531,6 +531,9 @@ public class EventListMenu : UIBase
 
             CreateInsessionList();
         }
+        // 開いたタブを覚え直す (static は前に開いたときの値のまま)
+        prevSelectTabName = prevCenterObject.name;
+        tabNumBer = flag ? 2 : 0;
         // Set last, so Update ignores the tab strip until the first list is built.
         isEventCreateFinish = true;
     }

@@ -237,6 +237,7 @@ public class TreasuremapMenu : UIBase
 		prevCenterObject = tabSliderObject [1].gameObject;	//prevObjectをmyMapにする
 		tabScaleObject = tabSliderObject [1].GetComponent<TweenScale>();//tabScaleObjectにmyMapのTweenScaleをセットする
 		tabScaleObject.PlayForward ();						//myMapのオブジェクトを拡大する。
+		prevSelectTabName = tabSliderObject [1].name;		//前に開いたときのタブ名を残さない
 
 	}
 

@@ -1,7 +1,9 @@
 // The start: Unity's part for the game's code. Opens a scene, then reads commands, one a line:
 // wait <seconds>, tap|press|release <object>, drag <object> <dx> <dy>, key <KeyCode>, gui <text>,
-// open <Scene>, show [object], quit. An object is named by its name or its path.
+// open <Scene>, show [object], quit. An object is named by its name or its path; Name#2 is the
+// second visible object of that name.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -70,26 +72,24 @@ static class Program
 		Engine.Step();
 	}
 
+	/// <summary>By name or path; "Name#2" is the second visible object of that name.</summary>
 	static GameObject Find(string name)
 	{
-		foreach (var root in Engine.Roots)
-		{
-			var t = root.name == name ? root.transform : root.transform.Find(name) ?? Search(root.transform, name);
-			if (t != null) return t.gameObject;
-		}
-		throw new Exception("no object " + name);
+		int n, i = name.LastIndexOf('#');
+		if (i > 0 && int.TryParse(name.Substring(i + 1), out n)) name = name.Substring(0, i); else n = 1;
+		var found = Engine.Roots.SelectMany(r => Matches(r.transform, name)).Skip(n - 1).FirstOrDefault();
+		if (found == null) throw new Exception("no object " + name);
+		return found.gameObject;
 	}
 
-	static Transform Search(Transform t, string name)
+	static IEnumerable<Transform> Matches(Transform root, string name)
 	{
-		foreach (Transform c in t)
+		var path = root.name == name ? root : name.Contains("/") ? root.Find(name) : null;
+		if (path != null) yield return path;
+		foreach (var t in root.GetComponentsInChildren<Transform>())
 		{
-			if (c.localScale == Vector3.zero) continue;
-			if (c.name == name && c.gameObject.activeInHierarchy) return c;
-			var found = Search(c, name);
-			if (found != null) return found;
+			if (t != root && t.name == name && t.gameObject.activeInHierarchy && t.lossyScale != Vector3.zero) yield return t;
 		}
-		return null;
 	}
 
 	static void Show(string name)

@@ -16,9 +16,6 @@ public abstract class UITweener : MonoBehaviour
 	private bool started;
 	private float startTime;
 
-	public float tweenFactor { get { return factor; } }
-	public bool isForward { get { return forward; } }
-
 	protected abstract void Sample(float t);
 
 	private void Update()

@@ -12,7 +12,6 @@ namespace UnityEngine
 	/// <summary>Blank placeholders for art: only the name is kept.</summary>
 	public class AudioClip : Object { }
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
 	public class RuntimeAnimatorController : Object { }
 
 	public class AudioSource : Behaviour
@@ -65,24 +64,15 @@ namespace UnityEngine
 		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
 	}
 
-	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
+	public enum ForceMode { Force, Impulse }
 
 	/// <summary>Keeps a velocity that moves the object every frame; no gravity or collisions.</summary>
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public bool useGravity = true;
-		public float mass = 1f;
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			switch (mode)
-			{
-				case ForceMode.Impulse: velocity += force / mass; break;
-				case ForceMode.VelocityChange: velocity += force; break;
-				default: velocity += force / mass * Time.deltaTime; break;
-			}
-		}
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+		/// <summary>An impulse changes the velocity at once, a force over this frame (the mass is 1).</summary>
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime; }
 	}
 
 	public class Collider : Behaviour { }

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static int frameCount { get; internal set; }
 		/// <summary>Every frame lasts Engine.FrameTime, scaled by timeScale.</summary>
 		public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
-		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
 		internal static void Reset() { time = 0; frameCount = 0; timeScale = 1f; }
 	}
 
@@ -23,21 +22,20 @@ namespace UnityEngine
 	{
 		public static Vector3 mousePosition;
 		static bool held;
-		static int downFrame = -1, upFrame = -1;
+		static int downFrame = -1;
 		static readonly Dictionary<KeyCode, int> keyFrames = new Dictionary<KeyCode, int>();
 
 		internal static void Press(bool down)
 		{
 			if (held == down) return;
 			held = down;
-			if (down) downFrame = Time.frameCount + 1; else upFrame = Time.frameCount + 1;
+			if (down) downFrame = Time.frameCount + 1;
 		}
 		internal static void PressKey(KeyCode key) { keyFrames[key] = Time.frameCount + 1; }
-		internal static void Reset() { mousePosition = Vector3.zero; held = false; downFrame = upFrame = -1; keyFrames.Clear(); }
+		internal static void Reset() { mousePosition = Vector3.zero; held = false; downFrame = -1; keyFrames.Clear(); }
 
 		public static bool GetMouseButton(int button) { return button == 0 && (held || downFrame == Time.frameCount); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && downFrame == Time.frameCount; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && upFrame == Time.frameCount; }
 		public static bool GetKeyDown(KeyCode key) { int f; return keyFrames.TryGetValue(key, out f) && f == Time.frameCount; }
 	}
 
@@ -100,7 +98,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
 	}
 

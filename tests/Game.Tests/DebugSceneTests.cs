@@ -22,7 +22,7 @@ public class DebugSceneTests : GameTest
 		{
 			if (i == 3) Engine.PressKey(KeyCode.Space);
 			Engine.Step();
-			max = Mathf.Max(max, t.localScale.x);
+			max = System.Math.Max(max, t.localScale.x);
 		}
 		Assert.InRange(max, 1.45f, 1.5f);
 		Assert.Equal(Vector3.one, t.localScale);

@@ -8,19 +8,6 @@ public class MissionPopUpMenu : MonoBehaviour
 	[SerializeField] private UILabel[] missionLabels;
 	[SerializeField] private GameObject[] clearLabels;
 
-	// ミッション種別 n は n - 1 番目の文言、{0} にパラメータ (リザルトと同じ文言)
-	private static readonly string[] missionTexts = { "魔神のスキル\n{0}種類以上使った",
-		"壷を{0}個以上\n壊した",
-		"いっぺんに\n{0}体同時に倒した",
-		"敵を全滅させた",
-		"コンボ数が\n{0}を超えた",
-		"宝箱を全て\n開けた",
-		string.Empty,
-		"魔神のスキルを\n使用せずにクリア",
-		"魔神を１体のみ\n装備でクリア",
-		string.Empty,
-		"{0}種類以下の\n魔神でクリア" };
-
 	//宝の地図は初回クリアだけを真ん中に出す
 	public void GetMissionDataForMap(UserMapParam mapParam)
 	{
@@ -36,9 +23,10 @@ public class MissionPopUpMenu : MonoBehaviour
 		SetMission(2, MissionText(mstDungeon.mission_type3, mstDungeon.mission_parameter3), eventQuestDataParam.mission3);
 	}
 
+	// ミッション種別 n はリザルトの n - 1 番目の文言、{0} にパラメータ
 	private static string MissionText(int type, int parameter)
 	{
-		return type != 0 ? string.Format(missionTexts[type - 1], parameter) : string.Empty;
+		return type != 0 ? string.Format(SecondResult.missionBoardTexts[type - 1], parameter) : string.Empty;
 	}
 
 	private void SetMission(int index, string text, bool isClear)

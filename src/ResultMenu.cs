@@ -729,7 +729,7 @@ public class SecondResult : MonoBehaviour
 	private GameObject effectBox;
 	
 	//Text.
-	private string[] missionBoardTexts = { "魔神のスキル\n{0}種類以上使った",
+	public static string[] missionBoardTexts = { "魔神のスキル\n{0}種類以上使った",
 		"壷を{0}個以上\n壊した",
 		"いっぺんに\n{0}体同時に倒した",
 		"敵を全滅させた", 

@@ -86,7 +86,7 @@ static class Program
 	{
 		var path = root.name == name ? root : name.Contains("/") ? root.Find(name) : null;
 		if (path != null) yield return path;
-		foreach (var t in root.GetComponentsInChildren<Transform>())
+		foreach (var t in root.gameObject.GetComponentsInChildren<Transform>())
 		{
 			if (t != root && t.name == name && t.gameObject.activeInHierarchy && t.lossyScale != Vector3.zero) yield return t;
 		}

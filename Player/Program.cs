@@ -1,5 +1,5 @@
 // The start: Unity's part for the game's code. Opens a scene, then reads commands, one a line:
-// wait <seconds>, tap|press|release <object>, drag <object> <dx> <dy>, key <KeyCode>, gui <text>,
+// wait <seconds>, tap|press|release <object>, drag <object> <dx> <dy>, type <object> <text>, key <KeyCode>, gui <text>,
 // open <Scene>, show [object], quit. An object is named by its name or its path; Name#2 is the
 // second visible object of that name.
 using System;
@@ -63,6 +63,7 @@ static class Program
 				Engine.MoveMouse(delta); UICamera.Drag(go, delta); Engine.Step();
 				Engine.PressMouse(false); UICamera.Press(go, false);
 				break;
+			case "type": string[] field = arg.Split(' ', 2); Find(field[0]).GetComponent<UIInput>().value = field.Length > 1 ? field[1] : ""; break;
 			case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); break;
 			case "gui": GUILayout.Click(arg); break;
 			case "open": UIManager.NextScene(arg); break;

@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class UserRegistrationMenu : MonoBehaviour
 {
-	// 名前欄 (既定の名前が入っている)
-	[SerializeField] private UILabel nameLabel;
+	// 名前の入力欄 (既定の名前が入っている)
+	[SerializeField] private UIInput nameInput;
 
 	private Action<bool> callback;
 
@@ -17,15 +17,17 @@ public class UserRegistrationMenu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 名前欄の名前で登録し (Guid は保存される)、その Guid でログインしてから閉じる
+	/// 入力された名前で登録し (Guid は保存される)、その Guid でログインし招待コードを保存してから閉じる
 	/// </summary>
 	public void OnClickDecide()
 	{
 		SoundManager.PlaySEWithSeNo(SeNo.Decide);
-		ModelManager.SetCoroutine(ModelManager.MenuDataModel.Register(nameLabel.text, (UserData res) =>
+		ModelManager.SetCoroutine(ModelManager.MenuDataModel.Register(nameInput.value, (UserData res) =>
 			ModelManager.SetCoroutine(ModelManager.MenuDataModel.Login(res.guid, (UserParam user) =>
 			{
 				ModelManager.UserDataModel.uParam = user;
+				Config.inviteCode_For_ContactUs = user.invite_code;
+				Config.SaveConfig();
 				Close(true);
 			}))));
 	}

@@ -42,6 +42,13 @@ public class UILabel : UIWidget
 	public string text = "";
 }
 
+/// <summary>A text field: the device keyboard sets its value, and its label shows it.</summary>
+public class UIInput : MonoBehaviour
+{
+	public UILabel label;
+	public string value { get { return label.text; } set { label.text = value; } }
+}
+
 public class UITexture : UIWidget
 {
 	public Texture mainTexture;

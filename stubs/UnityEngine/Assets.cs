@@ -106,6 +106,7 @@ namespace UnityEngine
 		public WWW(string url, WWWForm form)
 		{
 			this.url = url;
+			Debug.Log("WWW: " + url + (form == null ? "" : " " + string.Join("&", form.fields.Select(f => f.Key + "=" + f.Value))));
 			string address = Redirect(url);
 			if (address.StartsWith("file://"))
 			{

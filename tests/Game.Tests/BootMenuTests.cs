@@ -88,7 +88,9 @@ public class BootMenuTests : GameTest
 		TapStart();
 		Tap("Overlay/AgreementMenu/AgreeButton");
 		Engine.Run(0.5f);
-		Assert.Equal("マスター", Label("Overlay/UserRegistrationMenu/NameLabel"));
+		var name = Find<UIInput>("Overlay/UserRegistrationMenu/NameInput");
+		Assert.Equal("マスター", name.value);
+		name.value = "アリス";
 		Tap("Overlay/UserRegistrationMenu/DecideButton");
 		var gauge = At(B + "Gauge/NowGaugeLabel").GetComponent<UILabel>();
 		RunUntil(() => At(B + "Gauge").activeSelf);
@@ -97,6 +99,8 @@ public class BootMenuTests : GameTest
 		Assert.Equal("7c9e6679-7425-40de-944b-e07fc1f90ae7", MenuDataModel.Instance.LoadData<UserData>("UserData").guid);
 		Assert.Equal("u1001", ModelManager.UserDataModel.uParam.id);
 		Assert.Equal(0, At("Overlay").transform.childCount);
+		Assert.Contains("WWW: http://api.example/register name=アリス", Log.ToString());
+		Assert.Equal("QX7K2D9", PlayerPrefs.GetString("inviteCode_For_ContactUs", ""));
 	}
 
 	[Fact]

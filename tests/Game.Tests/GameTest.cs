@@ -8,14 +8,14 @@ using Xunit;
 
 /// <summary>
 /// Each test gets a fresh engine and its own saved-data folder, and reads the game's server and the
-/// asset server from stubs/ as ./play does. What the game prints (sounds, addresses) is kept in Out.
+/// asset server from stubs/ as ./play does. What the game prints (sounds, addresses) is kept in Out, its Debug log in Log.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
 	protected static readonly string Root = FindRoot();
 	protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-	protected readonly StringWriter Out = new StringWriter();
-	private readonly TextWriter stdout = Console.Out;
+	protected readonly StringWriter Out = new StringWriter(), Log = new StringWriter();
+	private readonly TextWriter stdout = Console.Out, stderr = Console.Error;
 
 	protected GameTest()
 	{
@@ -24,12 +24,14 @@ public abstract class GameTest : IDisposable
 		Engine.Reset();
 		Engine.ThrowErrors = true;
 		Console.SetOut(Out);
+		Console.SetError(Log);
 	}
 
 	public void Dispose()
 	{
 		Engine.Reset();
 		Console.SetOut(stdout);
+		Console.SetError(stderr);
 		if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
 	}
 

@@ -61,7 +61,8 @@ public class SoundManager : MonoBehaviour
 		source.PlayDelayed(delay);
 		if (!loop)
 		{
-			Destroy(source);
+			// 鳴り終わるまで残す
+			Destroy(source, delay + source.clip.length);
 		}
 	}
 

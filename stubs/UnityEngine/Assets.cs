@@ -10,7 +10,11 @@ using System.Threading.Tasks;
 namespace UnityEngine
 {
 	/// <summary>Blank placeholders for art: only the name is kept.</summary>
-	public class AudioClip : Object { }
+	public class AudioClip : Object
+	{
+		/// <summary>A blank placeholder holds no sound.</summary>
+		public float length { get { return 0f; } }
+	}
 	public class Texture : Object { }
 	public class RuntimeAnimatorController : Object { }
 

@@ -38,6 +38,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Object> destroyQueue = new List<Object>();
+		internal static readonly List<KeyValuePair<Object, float>> timedDestroy = new List<KeyValuePair<Object, float>>();
 		internal static bool building;
 
 		/// <summary>Live objects without a parent, in creation order.</summary>
@@ -67,6 +68,8 @@ namespace UnityEngine
 			GUILayout.BeginFrame();
 			foreach (var b in Behaviours().ToList()) if (b.started && b.isActiveAndEnabled && !b.destroyed) Call(b, "OnGUI", null);
 			GUILayout.EndFrame();
+			destroyQueue.AddRange(timedDestroy.Where(d => d.Value <= Time.time).Select(d => d.Key));
+			timedDestroy.RemoveAll(d => d.Value <= Time.time);
 			FlushDestroyed();
 		}
 
@@ -84,6 +87,7 @@ namespace UnityEngine
 			objects.Clear();
 			coroutines.Clear();
 			destroyQueue.Clear();
+			timedDestroy.Clear();
 			Time.Reset();
 			Input.Reset();
 			GUILayout.Reset();

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: immediate-mode GUI. Each frame's controls are recorded, and a control
-// clicked by the Player or a test (GUILayout.Click) returns true on the next OnGUI.
+// clicked by the Player or a test (GUILayout.Click) returns true in the next frame's OnGUI; if that frame
+// does not draw it, the click is lost.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -14,11 +15,11 @@ namespace UnityEngine
 
 		/// <summary>The controls of the last frame, one line each, such as "[Button] Recipe".</summary>
 		public static IReadOnlyList<string> Controls { get; private set; } = new List<string>();
-		/// <summary>Clicks the control with this text on the next OnGUI.</summary>
+		/// <summary>Clicks the control with this text in the next frame's OnGUI.</summary>
 		public static void Click(string text) { pendingClick = text; }
 
 		internal static void BeginFrame() { building = new List<string>(); }
-		internal static void EndFrame() { Controls = building; }
+		internal static void EndFrame() { Controls = building; pendingClick = null; }
 		internal static void Reset() { building = new List<string>(); Controls = building; pendingClick = null; }
 
 		static bool Clicked(string text)

@@ -29,6 +29,8 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
 		/// <summary>Takes effect at the end of the frame.</summary>
 		public static void Destroy(Object obj) { if (obj) Engine.destroyQueue.Add(obj); }
+		/// <summary>Takes effect at the end of the frame in which the time has passed.</summary>
+		public static void Destroy(Object obj, float t) { if (obj) Engine.timedDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
 	}
 
 	public sealed class GameObject : Object

@@ -128,16 +128,12 @@ public class UIButton : UIButtonColor
 	private void OnClick() { if (isEnabled) EventDelegate.Execute(onClick); }
 }
 
-/// <summary>Runs its lists when its object is pressed, released, clicked or dragged.</summary>
+/// <summary>Runs its lists when its object is pressed or released.</summary>
 public class UIEventTrigger : MonoBehaviour
 {
 	public List<EventDelegate> onPress = new List<EventDelegate>();
 	public List<EventDelegate> onRelease = new List<EventDelegate>();
-	public List<EventDelegate> onClick = new List<EventDelegate>();
-	public List<EventDelegate> onDrag = new List<EventDelegate>();
 	private void OnPress(bool pressed) { EventDelegate.Execute(pressed ? onPress : onRelease); }
-	private void OnClick() { EventDelegate.Execute(onClick); }
-	private void OnDrag(Vector2 delta) { EventDelegate.Execute(onDrag); }
 }
 
 /// <summary>

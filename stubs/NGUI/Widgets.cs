@@ -90,7 +90,6 @@ public class EventDelegate
 
 	public EventDelegate() { }
 	public EventDelegate(Callback call) { callback = call; }
-	public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
 	public void Execute()
 	{

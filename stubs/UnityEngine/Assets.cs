@@ -52,7 +52,6 @@ namespace UnityEngine
 		public RuntimeAnimatorController runtimeAnimatorController;
 		private string state = "Idle";
 		private float stateTime;
-		private readonly Dictionary<int, float> floats = new Dictionary<int, float>();
 
 		public static int StringToHash(string name) { int h = 17; foreach (char c in name) h = h * 31 + c; return h; }
 		public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
@@ -62,10 +61,8 @@ namespace UnityEngine
 			if (state != "Idle" && (Time.time - stateTime) * speed >= ClipLength) state = "Idle";
 			return new AnimatorStateInfo { state = state };
 		}
-		public void SetFloat(int id, float value) { floats[id] = value; }
-		public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
-		public float GetFloat(int id) { float f; return floats.TryGetValue(id, out f) ? f : 0; }
-		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
+		/// <summary>A blend parameter moves only the animation, which the stand-in does not play.</summary>
+		public void SetFloat(int id, float value) { }
 	}
 
 	public enum ForceMode { Force, Impulse }

@@ -48,7 +48,6 @@ namespace UnityEngine
 			return selected;
 		}
 		public static void BeginHorizontal(string style) { }
-		public static void BeginHorizontal(params GUILayoutOption[] options) { }
 		public static void EndHorizontal() { }
 		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
 		public static void EndScrollView() { }

@@ -144,8 +144,7 @@ namespace UnityEngine
 			return url;
 		}
 
-		public bool isDone { get { return task.IsCompleted; } }
-		public override bool keepWaiting { get { return !isDone; } }
+		public override bool keepWaiting { get { return !task.IsCompleted; } }
 		public string error { get { task.Wait(); return err; } }
 		public byte[] bytes { get { task.Wait(); return data; } }
 		public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }

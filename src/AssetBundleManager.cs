@@ -47,6 +47,10 @@ public class AssetBundleManager : MonoBehaviour
 					continue;
 				}
 				AssetBundle bundle = www.assetBundle;
+				if (bundle == null)
+				{
+					continue;
+				}
 				onLoaded(name, bundle);
 				bundle.Unload(false);
 			}

@@ -34,7 +34,8 @@ public class AssetBundleTest : MonoBehaviour {
 			}
 
 			AssetBundle bundle = www.assetBundle;
-			if (bundle.mainAsset == null) {
+			// A second load of the same bundle, or data that is no bundle, gives none.
+			if (bundle == null || bundle.mainAsset == null) {
 
 				OutputLog ("【失敗】" + loadPath);
 
@@ -45,7 +46,9 @@ public class AssetBundleTest : MonoBehaviour {
 			}
 			// Passing false frees the bundle data while keeping any objects already loaded from
 			// it.
-			bundle.Unload (false);
+			if (bundle != null) {
+				bundle.Unload (false);
+			}
 		}
 	}
 

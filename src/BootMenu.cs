@@ -259,8 +259,7 @@ public class BootMenu : UIBase
     private void playVoice(int index,float delay)
     {
         // The shared counter picks the actor in rotation. With 15 entries, a counter of 16 selects
-        // entry 1. Every call advances the counter, so the three clips in one run can come from
-        // different actors.
+        // entry 1. It advances after the title clip, so one run plays one actor's set.
         int num = Config.systemVoiceCounter % systemVoiceName.Length;
         var index2 = systemVoiceName[num].voiceName[index];
         var actorName = systemVoiceName[num].actorName;
@@ -273,8 +272,13 @@ public class BootMenu : UIBase
         audioSource.clip = voice;
         audioSource.volume = Config.voiceVolume * actorGroupVolume;
         audioSource.PlayDelayed(delay);
+        // 鳴り終わるまで残す
+        Destroy(audioSource, delay + voice.length);
 
-        Config.systemVoiceCounter++;
+        if (index == systemVoiceName[num].voiceName.Length - 1)
+        {
+            Config.systemVoiceCounter++;
+        }
     }
 
     /// <summary>
@@ -327,7 +331,7 @@ public class BootMenu : UIBase
             yield return new WaitForSeconds(1.0f);
 
 
-            // The config is saved here so the voice counter advanced by the logo clips persists.
+            // The config is saved here, before the title.
             Config.SaveConfig();
         }
         this.ElsanorLogo.gameObject.SetActive(false);
@@ -476,6 +480,9 @@ public class BootMenu : UIBase
                         if (agreeFlg)
                         {
 
+                            // Only an agreement stores the help version, so a declined one is shown again.
+                            Config.version = version;
+                            Config.SaveConfig();
                             setNameCoroutine = StartCoroutine(this.SetName());
 
                         }
@@ -492,8 +499,6 @@ public class BootMenu : UIBase
             // If the agreement callback has not set this coroutine, it is still null, and yielding
             // null waits only one frame.
             yield return setNameCoroutine;
-            Config.version = version;
-            Config.SaveConfig();
         }
         else
         {

@@ -37,9 +37,9 @@ public class CameraScriptForDebug : MonoBehaviour {
         Quaternion rot = Quaternion.LookRotation(rotVec);
         transform.rotation = rot;
 
-        cameratarget.x = cameratarget.x + Mathf.Sin(CameraAzi) * Mathf.Deg2Rad;
+        cameratarget.x = cameratarget.x + Mathf.Sin(CameraAzi * Mathf.Deg2Rad);
         cameratarget.y = cameratarget.y + CameraOffsetHeiht;
-        cameratarget.z = cameratarget.z + Mathf.Cos(CameraAzi) * Mathf.Deg2Rad;
+        cameratarget.z = cameratarget.z + Mathf.Cos(CameraAzi * Mathf.Deg2Rad);
 
         transform.position = cameratarget;
     }

@@ -430,17 +430,18 @@ public class DungeonChallengeMenu : UIBase
 		}
 		else
 		{
-			this.charaParam = new UserCharacterParam[DungeonChallengeMenu.useCharacter.Length];
-			this.charaStatusContents = new DungeonCharaStatusContent[DungeonChallengeMenu.useCharacter.Length];
-			this.actorArray = new ActorMenuPlayer[DungeonChallengeMenu.useCharacter.Length];
+			// A limited id the user does not own gets no page.
+			int[] ownedCharacter = Array.FindAll(DungeonChallengeMenu.useCharacter, id => Array.Exists(UserDataModel.Instance.uParam.characters, c => c.character_id == id));
+			this.charaParam = new UserCharacterParam[ownedCharacter.Length];
+			this.charaStatusContents = new DungeonCharaStatusContent[ownedCharacter.Length];
+			this.actorArray = new ActorMenuPlayer[ownedCharacter.Length];
 			this.PartyActor = new ActorName[this.actorArray.Length];
 			Debug.Log("UseCharacterLength ******** " + ModelManager.UserDataModel.uParam.characters.Length);
-			// A limited id the user does not own leaves its charaParam slot null.
-			for (int j = 0; j < DungeonChallengeMenu.useCharacter.Length; j++)
+			for (int j = 0; j < ownedCharacter.Length; j++)
 			{
 				for (int k = 0; k < ModelManager.UserDataModel.uParam.characters.Length; k++)
 				{
-					if (DungeonChallengeMenu.useCharacter[j] == ModelManager.UserDataModel.uParam.characters[k].character_id)
+					if (ownedCharacter[j] == ModelManager.UserDataModel.uParam.characters[k].character_id)
 					{
 						this.charaParam[j] = UserDataModel.Instance.uParam.characters[k];
 					}

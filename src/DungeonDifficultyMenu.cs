@@ -90,10 +90,12 @@ public class DungeonDifficultyMenu : UIBase
 			Debug.Log ("HomeEventID ******** " + homeEventID);
 			if(eventQuestParam != null)
 			{
+				timerObject.SetActive(true);
 				CreateEventDifficultyList();
 				SetLeftTime();
 				titleLabel.text = eventQuestParam.name;
 				titleLabel.transform.localPosition = new Vector3(0f,-8f,0f);
+				SetMapIcon(eventQuestParam.quest_genre);
 			}
 			homeEventID = -1;
 			isFromHome = false;
@@ -206,7 +208,7 @@ public class DungeonDifficultyMenu : UIBase
 		}
 		else
 		{
-			if(eventQuestParam.type != 7 && eventQuestParam.type != 8)
+			if(eventQuestParam.type == 8)
 			{
 				timerLabel.text = "00日00:00:00";
 			}

@@ -237,9 +237,11 @@ public class EventListMenu : UIBase
         containerTrans.localScale = new Vector3(1f, 1f, 1f);
         containerTrans.localPosition = new Vector3(0f, 0f, 0f);
         Debug.Log("EventList ******* " + eventQuests.Length);
-        // With no events, no tween will call BarrierRelease, so the tab barrier is released on a
+        // Type 8 events get no row here, so only the others are counted.
+        int rowCount = System.Array.FindAll(eventQuests, q => q.type != 8).Length;
+        // With no rows, no tween will call BarrierRelease, so the tab barrier is released on a
         // 1.1 s timer instead.
-        if(eventQuests.Length == 0)
+        if(rowCount == 0)
         {
             StartCoroutine(TabBarrierRelease());
         }
@@ -266,19 +268,18 @@ public class EventListMenu : UIBase
                     eventListTween.duration = 0.3f;
                     eventListTween.PlayForward();
 
-                    // With more than five events, the barriers are released by the tween at index
-                    // 5; otherwise by the last event. The index counts every event, skipped type 8
-                    // ones included, and rows after index 5 may still be sliding in.
-                    if(eventQuests.Length > 5)
+                    // With more than five rows, the barriers are released by the tween of row 5;
+                    // otherwise by the last row. Rows after row 5 may still be sliding in.
+                    if(rowCount > 5)
                     {
-                        if(i == 5)
+                        if(setY == 5)
                         {
                             eventListTween.SetOnFinished(BarrierRelease);
                         }
                     }
                     else
                     {
-                        if(i == eventQuests.Length - 1)
+                        if(setY == rowCount - 1)
                         {
                             eventListTween.SetOnFinished(BarrierRelease);
                         }
@@ -417,7 +418,8 @@ public class EventListMenu : UIBase
         container.name = "Container";
         containerTrans.localScale = new Vector3(1f, 1f, 1f);
         containerTrans.localPosition = new Vector3(0f, 0f, 0f);
-        if(eventQuests.Length == 0)
+        // With no type 8 event there is no row, so the timer releases the tab barrier.
+        if(!System.Array.Exists(eventQuests, q => q.type == 8))
         {
             StartCoroutine(TabBarrierRelease());
         }

@@ -360,9 +360,9 @@ public class EventListMenuContent : MonoBehaviour
         }
         else
         {
-            // With no end time, types 7 and 8 get the short zero form and other types the zero
-            // form with days.
-            if(eventQuestParam.type == 7 || eventQuestParam.type == 8)
+            // With no end time, the zero form is that of the countdown: with days for type 8
+            // only.
+            if(eventQuestParam.type != 8)
             {
                 label.text = "00:00:00";
             }

@@ -527,12 +527,12 @@ public class MotionTester : MonoBehaviour
 					Actor.velocity = Vector3.zero;
 					break;
 				case ForceType.STOP:
-					// This impulse equals the negative of the current velocity, which cancels it.
+					// This impulse is the negative of the current momentum, which cancels the velocity.
 					// When gravity is on, the vertical part is kept so the body still falls or
 					// rises.
 					Vector3 val = Vector3.zero - Actor.velocity;
 					if (Actor.useGravity) val.y = 0;
-					Actor.AddForce(val, ForceMode.Impulse);
+					Actor.AddForce(val * Actor.mass, ForceMode.Impulse);
 					break;
 				case ForceType.UP_FORCE:
 					UpForce(_val);

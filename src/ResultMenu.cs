@@ -513,6 +513,16 @@ public class ResultMenu : UIBase
 			LastResult = param;
 			afterCharacterParam = LastResult.user.character;
 		}
+		else
+		{
+			// No reply: nothing to merge, so the screen goes on with LastResult unset.
+			isConnecting = false;
+			if( ! GameManager.IsCleared )
+			{
+				OnClickFirstEndButton();
+			}
+			return;
+		}
 
 		// The server copy of the character replaces the cached one. The cached majin1..3 slots are
 		// copied back onto it, so the equipment kept on this side outlives the swap.

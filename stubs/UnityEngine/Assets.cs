@@ -72,8 +72,9 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool useGravity = true;
-		/// <summary>An impulse changes the velocity at once, a force over this frame (the mass is 1).</summary>
-		public void AddForce(Vector3 force, ForceMode mode) { velocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime; }
+		public float mass = 1;
+		/// <summary>An impulse changes the velocity at once, a force over this frame; both are divided by the mass.</summary>
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += (mode == ForceMode.Impulse ? force : force * Time.deltaTime) * (1 / mass); }
 	}
 
 	public class Collider : Behaviour { }

@@ -39,7 +39,7 @@ public class BootMenuTests : GameTest
 		Engine.Run(3);
 		Assert.Equal(0f, Alpha("ElsanorLogo"));
 		Assert.Equal(1f, Alpha("ValnovanLogo"));
-		Assert.Contains("SystemVoice/dasen_sys_00003_00", Out.ToString());
+		Assert.Contains("SystemVoice/alber_sys_00003_00", Out.ToString());
 		Engine.Run(3.5f);
 		Assert.Equal(1f, Alpha("Notice"));
 		Assert.False(At(B + "TouchLabel").activeSelf);
@@ -48,13 +48,13 @@ public class BootMenuTests : GameTest
 		Assert.True(At(B + "TouchLabel").activeSelf);
 		Assert.Equal("Ver 1.0.14", Label(B + "LabelFrame/ApiLabel"));
 		Assert.Contains("Sound: BGM/title", Out.ToString());
-		Assert.Contains("Sound: SystemVoice/fritz_sys_00004_00 volume 1 delay 1", Out.ToString());
+		Assert.Contains("Sound: SystemVoice/alber_sys_00004_00 volume 1 delay 1", Out.ToString());
 
 		// the next start goes on with the rotation; a touch during the notice jumps to the title
 		Start(true);
 		Engine.Run(8.5f);
-		Assert.Contains("SystemVoice/gaudi_sys_00001_00", Out.ToString());
-		Assert.Contains("SystemVoice/kluge_sys_00003_00", Out.ToString());
+		Assert.Contains("SystemVoice/dasen_sys_00001_00", Out.ToString());
+		Assert.Contains("SystemVoice/dasen_sys_00003_00", Out.ToString());
 		Engine.PressMouse(true);
 		Engine.PressMouse(false);
 		Engine.Run(1);
@@ -113,8 +113,14 @@ public class BootMenuTests : GameTest
 		Engine.Run(0.5f);
 		Assert.NotNull(At("Overlay/AgreementMenu"));
 
+		// a returning player is asked again until the terms are agreed to, then goes straight to loading
 		var data = new UserData { guid = "7c9e6679-7425-40de-944b-e07fc1f90ae7" };
 		MenuDataModel.Instance.SaveData("UserData", ref data);
+		TapStart();
+		Tap("Overlay/AgreementMenu/DeclineButton");
+		TapStart();
+		Tap("Overlay/AgreementMenu/AgreeButton");
+		RunToHome();
 		TapStart();
 		Assert.Null(At("Overlay/AgreementMenu"));
 		RunToHome();

@@ -34,16 +34,16 @@ public class DebugSceneTests : GameTest
 	{
 		var root = Start("CameraScriptForDebug");
 		Transform camera = root.Find("Camera"), target = root.Find("Target");
-		// 16 units away, 48 degrees up, azimuth 160 (the far side in z), then one unit higher
-		var offset = new Vector3(-Mathf.Sin(160 * Mathf.Deg2Rad), 0, -Mathf.Cos(160 * Mathf.Deg2Rad)) * (16 * Mathf.Cos(48 * Mathf.Deg2Rad))
-			+ Vector3.up * (16 * Mathf.Sin(48 * Mathf.Deg2Rad) + 1);
+		// 16 units away, 48 degrees up, azimuth 160 (the far side in z), then one unit higher and one nearer
+		var azimuth = new Vector3(Mathf.Sin(160 * Mathf.Deg2Rad), 0, Mathf.Cos(160 * Mathf.Deg2Rad));
+		var away = -azimuth * (16 * Mathf.Cos(48 * Mathf.Deg2Rad)) + Vector3.up * (16 * Mathf.Sin(48 * Mathf.Deg2Rad));
 		foreach (var move in new[] { Vector3.zero, new Vector3(-6, 2, 5) })
 		{
 			target.position += move;
 			Engine.Step();
-			Assert.True(Near(target.position + offset, camera.position), camera.position.ToString());
+			Assert.True(Near(target.position + away + Vector3.up + azimuth, camera.position), camera.position.ToString());
 			Assert.True(Near(new Vector3(48, 160, 0), camera.eulerAngles), camera.eulerAngles.ToString());
-			Assert.True(Near((target.position + Vector3.up - camera.position) / 16, camera.forward));
+			Assert.True(Near(-away / 16, camera.forward));
 		}
 	}
 }

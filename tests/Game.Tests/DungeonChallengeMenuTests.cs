@@ -41,6 +41,11 @@ public class DungeonChallengeMenuTests : GameTest
 		Open("DungeonChallengeMenu");
 		Assert.Equal(2, Get("EquipPanel/Pages").transform.childCount);
 		Assert.Equal("ラネット", Label(M + "EquipPanel/Pages/Content(Clone)/Name"));
+		DungeonChallengeMenu.InitMenu(1203, 1203);
+		DungeonChallengeMenu.GetPrevData(new[] { 1, 4, 3 });   // character 4 is not owned: no page
+		Open("DungeonChallengeMenu");
+		Assert.Equal(2, Get("EquipPanel/Pages").transform.childCount);
+		Assert.Equal("ラネット", Label(M + "EquipPanel/Pages/Content(Clone)/Name"));
 
 		OpenFor(201, "room-a1");
 		Assert.Equal(4, Get("EquipPanel/Pages").transform.childCount);

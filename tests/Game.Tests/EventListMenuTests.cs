@@ -108,5 +108,19 @@ public class EventListMenuTests : GameTest
 		Assert.True(Barrier);
 		Engine.Run(0.2f);
 		Assert.False(Barrier);
+
+		// a type 8 event among the first six, or none at all: the other tab is still released
+		string given = File.ReadAllText(Path.Combine(Root, "stubs", "GameServer", "event_quests"));
+		File.WriteAllText(events, given.Replace("\"type\": 6,", "\"type\": 8,"));
+		Open("EventListMenu");
+		Tap("InSession");
+		Engine.Run(1.5f);
+		Assert.Equal(6, Rows.childCount);
+		Assert.False(Barrier);
+		File.WriteAllText(events, given.Replace("\"type\": 8,", "\"type\": 1,"));
+		Open("EventListMenu");
+		Tap("LimitedEvent");
+		Engine.Run(1.5f);
+		Assert.False(Barrier);
 	}
 }

@@ -87,4 +87,18 @@ public class MotionTesterTests : GameTest
 		Assert.Equal(1, Count("SE/Hit"));
 		Assert.Null(Find("MotionTester").transform.Find("BULLET_MELEE"));
 	}
+
+	[Fact]
+	public void AStopCancelsTheSpeedWhateverTheMass()
+	{
+		// HammerAttackB: a push at 0.2 s, then a stop at 0.5 s
+		Start();
+		var body = Find<Rigidbody>("MotionTester");
+		body.mass = 2;
+		Gui("HammerAttackB");
+		Engine.Run(0.4f);
+		Assert.True(body.velocity.magnitude > 0.5f);
+		Engine.Run(0.2f);
+		Assert.Equal(Vector3.zero, body.velocity);
+	}
 }

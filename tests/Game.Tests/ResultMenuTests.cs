@@ -69,13 +69,19 @@ public class ResultMenuTests : GameTest, IDisposable
 	[Fact]
 	public void AFailedQuestSendsNoRewardsAndOpensThePlayedSectionAtOnce()
 	{
-		File.WriteAllText(Path.Combine(CopyGameServer(), "end_quest"), "{\"quest_id\":1202,\"user\":{\"magic_stone\":15,\"character\":{\"character_id\":1,\"level\":12,\"exp\":2400}},"
+		string server = CopyGameServer();
+		File.WriteAllText(Path.Combine(server, "end_quest"), "{\"quest_id\":1202,\"user\":{\"magic_stone\":15,\"character\":{\"character_id\":1,\"level\":12,\"exp\":2400}},"
 			+ "\"achievements\":[],\"init_cleared\":false,\"maps\":[],\"materials\":[],\"open_quests\":[],\"open_scenarios\":[]}");
 		EndBattle(false, true);
 		Assert.Contains("end_quest game_id 77 coin 0 genie_point 0 common_drop 0 rare_drop 0 cleared False missions " + Environment.NewLine, log.ToString());
 		Find("Screen/DungeonListMenu");
 		Assert.Equal((2, 2), (DungeonListMenu.chapterNum, DungeonListMenu.sectionNum));
 		Assert.DoesNotContain("SE/", Out.ToString());
+
+		// an empty reply leaves the same way
+		File.WriteAllText(Path.Combine(server, "end_quest"), "");
+		Open("ResultMenu");
+		Assert.Equal("DungeonListMenu", Find("Screen").transform.GetChild(0).name);
 	}
 
 	static (int, int) Next(int chapter, int section, int[] quests, params int[] scenarios)

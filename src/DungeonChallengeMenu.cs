@@ -134,7 +134,7 @@ public class DungeonChallengeMenu : UIBase
 		// 0.05 s frame removes 0.25.
 		case DungeonChallengeMenu.Mode.ToUsually:
 		{
-			this.modeChangeParam -= Time.deltaTime / 0.2f;
+			this.modeChangeParam -= Time.deltaTime / ViewModeChangeTime;
 			if (this.modeChangeParam <= 0f)
 			{
 				this.modeChangeParam = 0f;
@@ -151,9 +151,9 @@ public class DungeonChallengeMenu : UIBase
 			}
 			// Smoothstep of the linear progress. At param 0.5 the blend is 0.5, at 0.25 it is
 			// 0.15625, so the motion eases in and out.
-			float num = this.MoveFunc(0f, 1f, this.modeChangeParam);
-			Vector3 localPosition = this.AdjustNormalPos * (1f - num) + this.AdjustViewPos * num;
-			Vector3 localScale = this.AdjustNormalScale * (1f - num) + this.AdjustViewScale * num;
+			float blend = this.MoveFunc(0f, 1f, this.modeChangeParam);
+			Vector3 localPosition = this.AdjustNormalPos * (1f - blend) + this.AdjustViewPos * blend;
+			Vector3 localScale = this.AdjustNormalScale * (1f - blend) + this.AdjustViewScale * blend;
 			this.charaStatusContents[this.nowActorIndex].ModelAdjuster.localPosition = localPosition;
 			this.charaStatusContents[this.nowActorIndex].ModelAdjuster.localScale = localScale;
 			// Turns the model from the angle the player left it at (captured when the status
@@ -169,7 +169,7 @@ public class DungeonChallengeMenu : UIBase
 		case DungeonChallengeMenu.Mode.ToView:
 		{
 			// Entering view mode: the same 0.2 s ramp, running from 0 to 1.
-			this.modeChangeParam += Time.deltaTime / 0.2f;
+			this.modeChangeParam += Time.deltaTime / ViewModeChangeTime;
 			if (this.modeChangeParam >= 1f)
 			{
 				this.modeChangeParam = 1f;
@@ -181,11 +181,11 @@ public class DungeonChallengeMenu : UIBase
 				}
 				this.nowMode = DungeonChallengeMenu.Mode.View;
 			}
-			float num2 = this.MoveFunc(0f, 1f, this.modeChangeParam);
-			Vector3 localPosition2 = this.AdjustNormalPos * (1f - num2) + this.AdjustViewPos * num2;
-			Vector3 localScale2 = this.AdjustNormalScale * (1f - num2) + this.AdjustViewScale * num2;
-			this.charaStatusContents[this.nowActorIndex].ModelAdjuster.localPosition = localPosition2;
-			this.charaStatusContents[this.nowActorIndex].ModelAdjuster.localScale = localScale2;
+			float blend = this.MoveFunc(0f, 1f, this.modeChangeParam);
+			Vector3 localPosition = this.AdjustNormalPos * (1f - blend) + this.AdjustViewPos * blend;
+			Vector3 localScale = this.AdjustNormalScale * (1f - blend) + this.AdjustViewScale * blend;
+			this.charaStatusContents[this.nowActorIndex].ModelAdjuster.localPosition = localPosition;
+			this.charaStatusContents[this.nowActorIndex].ModelAdjuster.localScale = localScale;
 			this.viewModeBG.alpha = this.modeChangeParam;
 			break;
 		}
@@ -329,10 +329,10 @@ public class DungeonChallengeMenu : UIBase
 		// The Dictionary indexer throws KeyNotFoundException if the user has no EXP_TURBO entry.
 		this.itemCount[0] = itemDic[UserItemType.EXP_TURBO].number;
 		this.itemID[0] = itemDic[UserItemType.EXP_TURBO].id;
-		GameObject gameObject = this._DungeonBuffItem.transform.GetChild(0).gameObject;
-		this.buffObj[0] = gameObject.transform.GetChild(3).gameObject;
+		GameObject buffItem = this._DungeonBuffItem.transform.GetChild(0).gameObject;
+		this.buffObj[0] = buffItem.transform.GetChild(3).gameObject;
 		this.buffObj[0].SetActive(false);
-		this.buffObjText[0] = gameObject.transform.GetChild(4).gameObject;
+		this.buffObjText[0] = buffItem.transform.GetChild(4).gameObject;
 		// Builds the label text by concatenating with string.Empty, so the count appears as plain
 		// digits.
 		this.buffObjText[0].GetComponent<UILabel>().text = string.Empty + this.itemCount[0];
@@ -384,15 +384,7 @@ public class DungeonChallengeMenu : UIBase
 	public static void InitMenu(int id, int floor, string room = "")
 	{
 		// This log prints the previous ids and room, because it runs before they are overwritten.
-		Debug.Log(string.Concat(new object[]
-		{
-			"DungeonChallange Init **** ",
-			DungeonChallengeMenu.DungeonID,
-			" *** ",
-			DungeonChallengeMenu.QuestID,
-			" *** ",
-			DungeonChallengeMenu.Room
-		}));
+		Debug.Log("DungeonChallange Init **** " + DungeonChallengeMenu.DungeonID + " *** " + DungeonChallengeMenu.QuestID + " *** " + DungeonChallengeMenu.Room);
 		DungeonChallengeMenu.DungeonID = id;
 		DungeonChallengeMenu.QuestID = floor;
 		// An empty room means a solo or new session. Any other value makes the start button try to
@@ -408,16 +400,16 @@ public class DungeonChallengeMenu : UIBase
 	/// </summary>
 	private void CreateAllPlayer()
 	{
-		bool flag = false;
+		bool cleared = false;
 		UserQuestParam userQuestParam = null;
 		if (this.quests.TryGetValue(DungeonChallengeMenu.DungeonID, out userQuestParam))
 		{
-			flag = userQuestParam.clear_flag;
+			cleared = userQuestParam.clear_flag;
 		}
-		Debug.Log("ClearFlag ******* " + flag);
+		Debug.Log("ClearFlag ******* " + cleared);
 		// A cleared dungeon, or a quest with no limit, offers every owned character. Otherwise
 		// only the limited ids are offered, in the order of the limit list.
-		if (flag || DungeonChallengeMenu.useCharacter.Length == 0)
+		if (cleared || DungeonChallengeMenu.useCharacter.Length == 0)
 		{
 			this.charaStatusContents = new DungeonCharaStatusContent[UserDataModel.Instance.uParam.characters.Length];
 			this.charaParam = new UserCharacterParam[UserDataModel.Instance.uParam.characters.Length];
@@ -467,21 +459,21 @@ public class DungeonChallengeMenu : UIBase
 			}
 			else
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.CharaStatusContent);
-				gameObject.transform.parent = this.StatusContentsParent;
-				gameObject.transform.localPosition = Vector3.zero;
-				gameObject.transform.localScale = Vector3.one;
-				this.charaStatusContents[l] = gameObject.GetComponent<DungeonCharaStatusContent>();
+				GameObject statusContent = UnityEngine.Object.Instantiate(this.CharaStatusContent);
+				statusContent.transform.parent = this.StatusContentsParent;
+				statusContent.transform.localPosition = Vector3.zero;
+				statusContent.transform.localScale = Vector3.one;
+				this.charaStatusContents[l] = statusContent.GetComponent<DungeonCharaStatusContent>();
 			}
 			if (DungeonChallengeMenu.useCharacter.Length == 0)
 			{
 				// Every model is created turned 180 degrees. The view-mode return animates back to
 				// this same angle.
-				this.actorArray[l] = ActorManager.CreateActorForMenu((ActorName)UserDataModel.Instance.uParam.characters[l].character_id, this.charaStatusContents[l].ModelAdjuster, new Vector3?(Vector3.zero), new Quaternion?(Quaternion.Euler(0f, 180f, 0f)));
+				this.actorArray[l] = ActorManager.CreateActorForMenu((ActorName)UserDataModel.Instance.uParam.characters[l].character_id, this.charaStatusContents[l].ModelAdjuster, Vector3.zero, Quaternion.Euler(0f, 180f, 0f));
 			}
 			else
 			{
-				this.actorArray[l] = ActorManager.CreateActorForMenu((ActorName)this.charaParam[l].character_id, this.charaStatusContents[l].ModelAdjuster, new Vector3?(Vector3.zero), new Quaternion?(Quaternion.Euler(0f, 180f, 0f)));
+				this.actorArray[l] = ActorManager.CreateActorForMenu((ActorName)this.charaParam[l].character_id, this.charaStatusContents[l].ModelAdjuster, Vector3.zero, Quaternion.Euler(0f, 180f, 0f));
 			}
 			// Layer 9 is the layer these page models are placed on. playerActor uses layer 11.
 			this.actorArray[l].MyGameObject.layer = 9;
@@ -506,13 +498,13 @@ public class DungeonChallengeMenu : UIBase
 	private void CreateNormalMaterial()
 	{
 		MstDungeon mstDungeon = ModelManager.MasterDataModel.GetMstDungeon(DungeonChallengeMenu.QuestID);
-		int num = 0;
+		int iconIndex = 0;
 		foreach (MstDungeonDropItem mstDungeonDropItem in mstDungeon.normal_drops)
 		{
 			MstMaterial mstMaterial = ModelManager.MasterDataModel.GetMstMaterial(mstDungeonDropItem.id);
-			this._MaterialIcon[num].gameObject.SetActive(true);
-			this._MaterialIcon[num].setIcon((MaterialType)mstMaterial.type, mstMaterial.rarity);
-			num++;
+			this._MaterialIcon[iconIndex].gameObject.SetActive(true);
+			this._MaterialIcon[iconIndex].setIcon((MaterialType)mstMaterial.type, mstMaterial.rarity);
+			iconIndex++;
 		}
 	}
 
@@ -523,15 +515,15 @@ public class DungeonChallengeMenu : UIBase
 	/// </summary>
 	private void SetCharacter()
 	{
-		int num = this.nowActorIndex - 1;
-		if (num < 0)
+		int leftIndex = this.nowActorIndex - 1;
+		if (leftIndex < 0)
 		{
-			num = this.actorArray.Length - 1;
+			leftIndex = this.actorArray.Length - 1;
 		}
-		int num2 = this.nowActorIndex + 1;
-		if (num2 >= this.actorArray.Length)
+		int rightIndex = this.nowActorIndex + 1;
+		if (rightIndex >= this.actorArray.Length)
 		{
-			num2 = 0;
+			rightIndex = 0;
 		}
 		for (int i = 0; i < this.charaStatusContents.Length; i++)
 		{
@@ -539,11 +531,11 @@ public class DungeonChallengeMenu : UIBase
 			{
 				this.charaStatusContents[i].transform.localPosition = Vector3.zero;
 			}
-			else if (i == num)
+			else if (i == leftIndex)
 			{
 				this.charaStatusContents[i].transform.localPosition = new Vector3(-1024f, 0f, 0f);
 			}
-			else if (i == num2)
+			else if (i == rightIndex)
 			{
 				this.charaStatusContents[i].transform.localPosition = new Vector3(1024f, 0f, 0f);
 			}
@@ -613,13 +605,7 @@ public class DungeonChallengeMenu : UIBase
 	private void SetMapIcon(int id, UISprite mapIcon)
 	{
 		string str = "quest_icon_map";
-		Debug.Log(string.Concat(new object[]
-		{
-			"QuestGenre ******** ",
-			id,
-			" *** ",
-			(QuestGenre)id
-		}));
+		Debug.Log("QuestGenre ******** " + id + " *** " + (QuestGenre)id);
 		// Genres 0, 1 and 8 to 15 share sprite 01. Genres 2 to 7 have their own sprite. Any other
 		// value leaves the bare prefix.
 		switch (id)
@@ -695,7 +681,7 @@ public class DungeonChallengeMenu : UIBase
 	private void CreatePlayer(ActorName _actor)
 	{
 		this.DestroyPlayer();
-		this.playerActor = ActorManager.CreateActorForMenu(_actor, this.Menu3DWorld.transform, new Vector3?(Vector3.zero), new Quaternion?(Quaternion.Euler(0f, -180f, 0f)));
+		this.playerActor = ActorManager.CreateActorForMenu(_actor, this.Menu3DWorld.transform, Vector3.zero, Quaternion.Euler(0f, -180f, 0f));
 		// PlayerActorName is indexed by the enum value minus one, so its order must follow the
 		// ActorName values starting at LILY.
 		this._CharaNameLabel.text = this.PlayerActorName[(int)this.nowActorName - 1];
@@ -734,9 +720,9 @@ public class DungeonChallengeMenu : UIBase
 		{
 			UIManager.LoadOverlay("PopUpSelectMenu", "Overlay", delegate(GameObject obj)
 			{
-				obj.GetComponent<PopUpSelectMenu>().setPopMenu_simple(delegate(PopUpSelectMenu.EPopUpEnum num)
+				obj.GetComponent<PopUpSelectMenu>().setPopMenu_simple(delegate(PopUpSelectMenu.EPopUpEnum answer)
 				{
-					if (num == PopUpSelectMenu.EPopUpEnum.YES)
+					if (answer == PopUpSelectMenu.EPopUpEnum.YES)
 					{
 						SoundManager.PlaySEWithSeNo(SeNo.Decide, 0f, 1f, false);
 						// The stone count is rechecked when YES is pressed, because the prompt may
@@ -783,7 +769,7 @@ public class DungeonChallengeMenu : UIBase
 	public void OnClickRareItemButton()
 	{
 		SoundManager.PlaySEWithSeNo(SeNo.Decide, 0f, 1f, false);
-		UIManager.LoadOverlay("RareItemPopUpMenu", "Overlay", new Action<GameObject>(this.RareItemButtonCallback), false);
+		UIManager.LoadOverlay("RareItemPopUpMenu", "Overlay", this.RareItemButtonCallback, false);
 	}
 
 	private void RareItemButtonCallback(GameObject obj)
@@ -850,7 +836,7 @@ public class DungeonChallengeMenu : UIBase
 	{
 		Debug.LogWarning("Decide:1");
 		SoundManager.PlaySEWithSeNo(SeNo.Decide, 0f, 1f, false);
-		UIManager.LoadOverlay("CharacterListMenu", "Overlay", new Action<GameObject>(this.CharacterListMenuInit), false);
+		UIManager.LoadOverlay("CharacterListMenu", "Overlay", this.CharacterListMenuInit, false);
 	}
 
 	public void CharacterListMenuInit(GameObject overlay)
@@ -916,14 +902,7 @@ public class DungeonChallengeMenu : UIBase
 					obj.GetComponent<PopUpMenu>().setTextColor(Color.white);
 					obj.GetComponent<PopUpMenu>().setPopMenu(delegate()
 					{
-					}, string.Concat(new object[]
-					{
-						"[1e0a00]スタミナの最大値が足りません\n必要なスタミナ: ",
-						mstDungeon.need_stamina,
-						"\n現在のスタミナ: [-][0050aa]",
-						ModelManager.UserDataModel.uParam.max_stamina,
-						"[-]"
-					}), "閉じる", true, 350);
+					}, "[1e0a00]スタミナの最大値が足りません\n必要なスタミナ: " + mstDungeon.need_stamina + "\n現在のスタミナ: [-][0050aa]" + ModelManager.UserDataModel.uParam.max_stamina + "[-]", "閉じる", true, 350);
 				}, false);
 				return;
 			}
@@ -931,8 +910,8 @@ public class DungeonChallengeMenu : UIBase
 			{
 				UserCharacterParam userCharacterParam = this.charaParam[this.nowPage];
 				// An empty equipment slot is passed to CheckDresscode as id 0.
-				bool flag = MenuDataModel.CheckDresscode(mstDungeon.dresscode_type, mstDungeon.dresscode_parameter, (userCharacterParam.head_equip == null) ? 0 : userCharacterParam.head_equip.equip_id, (userCharacterParam.face_equip == null) ? 0 : userCharacterParam.face_equip.equip_id, (userCharacterParam.top_equip == null) ? 0 : userCharacterParam.top_equip.equip_id, (userCharacterParam.bottom_equip == null) ? 0 : userCharacterParam.bottom_equip.equip_id, (userCharacterParam.waist_equip == null) ? 0 : userCharacterParam.waist_equip.equip_id, (userCharacterParam.back_equip == null) ? 0 : userCharacterParam.back_equip.equip_id);
-				if (!flag)
+				bool dresscodeMet = MenuDataModel.CheckDresscode(mstDungeon.dresscode_type, mstDungeon.dresscode_parameter, (userCharacterParam.head_equip == null) ? 0 : userCharacterParam.head_equip.equip_id, (userCharacterParam.face_equip == null) ? 0 : userCharacterParam.face_equip.equip_id, (userCharacterParam.top_equip == null) ? 0 : userCharacterParam.top_equip.equip_id, (userCharacterParam.bottom_equip == null) ? 0 : userCharacterParam.bottom_equip.equip_id, (userCharacterParam.waist_equip == null) ? 0 : userCharacterParam.waist_equip.equip_id, (userCharacterParam.back_equip == null) ? 0 : userCharacterParam.back_equip.equip_id);
+				if (!dresscodeMet)
 				{
 					UIManager.ConnectingMask(false);
 					this.tapBarrier.SetActive(false);
@@ -987,9 +966,9 @@ public class DungeonChallengeMenu : UIBase
 			int myStone = ModelManager.UserDataModel.uParam.magic_stone;
 			UIManager.LoadOverlay("PopUpSelectMenu", "Overlay", delegate(GameObject obj)
 			{
-				obj.GetComponent<PopUpSelectMenu>().setPopMenu_useStone(delegate(PopUpSelectMenu.EPopUpEnum num)
+				obj.GetComponent<PopUpSelectMenu>().setPopMenu_useStone(delegate(PopUpSelectMenu.EPopUpEnum answer)
 				{
-					if (num == PopUpSelectMenu.EPopUpEnum.YES)
+					if (answer == PopUpSelectMenu.EPopUpEnum.YES)
 					{
 						SoundManager.PlaySEWithSeNo(SeNo.Decide, 0f, 1f, false);
 						if (ModelManager.UserDataModel.uParam.magic_stone >= 10)
@@ -1038,39 +1017,39 @@ public class DungeonChallengeMenu : UIBase
 		this.startLoad = true;
 	}
 
-	private void startQuestNext(int num)
+	private void startQuestNext(int characterId)
 	{
-		this.PlaySelectVoice(num);
+		this.PlaySelectVoice(characterId);
 		base.StartCoroutine(this.coroutine_QuestStart());
 	}
 
 	private void PlaySelectVoice(int id)
 	{
-		string text = string.Empty;
+		string voiceName = string.Empty;
 		switch (id)
 		{
 		case 1:
-			text = "lilySelect";
+			voiceName = "lilySelect";
 			break;
 		case 2:
-			text = "dasenSelect";
+			voiceName = "dasenSelect";
 			break;
 		case 3:
-			text = "ranatSelect";
+			voiceName = "ranatSelect";
 			break;
 		case 4:
-			text = "singSelect";
+			voiceName = "singSelect";
 			break;
 		case 5:
-			text = "noelSelect";
+			voiceName = "noelSelect";
 			break;
 		case 6:
-			text = "alberSelect";
+			voiceName = "alberSelect";
 			break;
 		}
 		float charaVoiceVolume = SoundManager.GetCharaVoiceVolume(id);
 		SoundManager.VoiceStopLocal(0);
-		SoundManager.PlayVoiceRand(text, id, -1, VOICEChannel.VoiceCategory.ATTACK_START, charaVoiceVolume);
+		SoundManager.PlayVoiceRand(voiceName, id, -1, VOICEChannel.VoiceCategory.ATTACK_START, charaVoiceVolume);
 	}
 
 	/// <summary>
@@ -1112,19 +1091,19 @@ public class DungeonChallengeMenu : UIBase
 	public void LongPressGenieLeft(GameObject obj)
 	{
 		SoundManager.PlaySEWithSeNo(SeNo.Select, 0f, 1f, false);
-		UIManager.LoadOverlay("GenieDetailsMenu", "Overlay", new Action<GameObject>(this.SetGenieLeftData), false);
+		UIManager.LoadOverlay("GenieDetailsMenu", "Overlay", this.SetGenieLeftData, false);
 	}
 
 	public void LongPressGenieCenter(GameObject obj)
 	{
 		SoundManager.PlaySEWithSeNo(SeNo.Select, 0f, 1f, false);
-		UIManager.LoadOverlay("GenieDetailsMenu", "Overlay", new Action<GameObject>(this.SetGenieCenterData), false);
+		UIManager.LoadOverlay("GenieDetailsMenu", "Overlay", this.SetGenieCenterData, false);
 	}
 
 	public void LongPressGenieRight(GameObject obj)
 	{
 		SoundManager.PlaySEWithSeNo(SeNo.Select, 0f, 1f, false);
-		UIManager.LoadOverlay("GenieDetailsMenu", "Overlay", new Action<GameObject>(this.SetGenieRightData), false);
+		UIManager.LoadOverlay("GenieDetailsMenu", "Overlay", this.SetGenieRightData, false);
 	}
 
 	private void SetGenieLeftData(GameObject obj)
@@ -1160,17 +1139,17 @@ public class DungeonChallengeMenu : UIBase
 	{
 		if (_actor != ActorName.NONE)
 		{
-			int num = 0;
+			int index = 0;
 			for (int i = 0; i < this.PartyActor.Length; i++)
 			{
 				if (this.PartyActor[i] == _actor)
 				{
-					num = i;
+					index = i;
 					break;
 				}
 			}
-			this.nowActorName = this.PartyActor[num];
-			this.nowActorIndex = num;
+			this.nowActorName = this.PartyActor[index];
+			this.nowActorIndex = index;
 			this.CreatePlayer(this.nowActorName);
 			this.selectPage = this.nowActorIndex;
 			this.nowPage = this.selectPage;
@@ -1219,16 +1198,16 @@ public class DungeonChallengeMenu : UIBase
 		// among the pages also falls back to page 0.
 		if (ModelManager.UserDataModel.uParam.character_id != 0)
 		{
-			int num = 0;
+			int page = 0;
 			for (int i = 0; i < this.charaParam.Length; i++)
 			{
 				if (this.charaParam[i].character_id == ModelManager.UserDataModel.uParam.character_id)
 				{
-					num = i;
+					page = i;
 					break;
 				}
 			}
-			this.selectPage = num;
+			this.selectPage = page;
 		}
 		else
 		{
@@ -1264,15 +1243,9 @@ public class DungeonChallengeMenu : UIBase
 	/// </summary>
 	private void UpdateCharacter()
 	{
-		Transform transform = null;
+		Transform iconTransform = null;
 		GenieTextureSetting genieTextureSetting = null;
-		Debug.Log(string.Concat(new object[]
-		{
-			"NowPage ****** ",
-			this.nowPage,
-			" Length *** ",
-			this.charaParam.Length
-		}));
+		Debug.Log("NowPage ****** " + this.nowPage + " Length *** " + this.charaParam.Length);
 		this._LevelLabel.text = "LV: " + this.charaParam[this.nowPage].level.ToString();
 		this._HPValueLabel.text = this.charaParam[this.nowPage].hp.ToString();
 		this._DefenseValueLabel.text = this.charaParam[this.nowPage].defense.ToString();
@@ -1292,26 +1265,26 @@ public class DungeonChallengeMenu : UIBase
 			this.nowGenie1 = this.charaParam[this.nowPage].majin1;
 			this.genieIcon[0].SetActive(true);
 			this.SetGenieData(this.genieIcon[0], this.charaParam[this.nowPage].majin1);
-			this.TryGetChild(this.Status.transform, "DevilIcon1", out transform);
+			this.TryGetChild(this.Status.transform, "DevilIcon1", out iconTransform);
 			Debug.Log("Challenge *** " + mstMajin.skill_motion);
-			Transform transform2;
-			this.TryGetChild(transform, "Rarity", out transform2);
+			Transform rarityTransform;
+			this.TryGetChild(iconTransform, "Rarity", out rarityTransform);
 			// Six star children are all reset first, then the first `rarity` are shown. Rarity
 			// must not exceed 6.
-			for (int j = 0; j < 6; j++)
+			for (int i = 0; i < maxRarity; i++)
 			{
-				transform2.GetChild(j).gameObject.SetActive(false);
+				rarityTransform.GetChild(i).gameObject.SetActive(false);
 			}
-			for (int k = 0; k < mstMajin.rarity; k++)
+			for (int i = 0; i < mstMajin.rarity; i++)
 			{
-				transform2.GetChild(k).gameObject.SetActive(true);
+				rarityTransform.GetChild(i).gameObject.SetActive(true);
 			}
-			Transform transform3;
-			this.TryGetChild(transform, "Level", out transform3);
-			Transform transform4;
-			this.TryGetChild(transform3, "Num", out transform4);
-			transform4.GetComponent<UILabel>().text = this.charaParam[this.nowPage].majin1.level.ToString();
-			this.TryGetChildComponent<GenieTextureSetting>(transform, "Chara", out genieTextureSetting);
+			Transform levelTransform;
+			this.TryGetChild(iconTransform, "Level", out levelTransform);
+			Transform levelNumTransform;
+			this.TryGetChild(levelTransform, "Num", out levelNumTransform);
+			levelNumTransform.GetComponent<UILabel>().text = this.charaParam[this.nowPage].majin1.level.ToString();
+			this.TryGetChildComponent<GenieTextureSetting>(iconTransform, "Chara", out genieTextureSetting);
 			genieTextureSetting.SetGenieIconTexture(mstMajin.id, GenieTextureManager.LoadTextureType.Icon);
 		}
 		// The second companion is shown only when the first exists, and the third only when both
@@ -1322,23 +1295,23 @@ public class DungeonChallengeMenu : UIBase
 			this.nowGenie2 = this.charaParam[this.nowPage].majin2;
 			this.genieIcon[1].SetActive(true);
 			this.SetGenieData(this.genieIcon[1], this.charaParam[this.nowPage].majin2);
-			this.TryGetChild(this.Status.transform, "DevilIcon2", out transform);
-			Transform transform5;
-			this.TryGetChild(transform, "Rarity", out transform5);
-			for (int l = 0; l < 6; l++)
+			this.TryGetChild(this.Status.transform, "DevilIcon2", out iconTransform);
+			Transform rarityTransform;
+			this.TryGetChild(iconTransform, "Rarity", out rarityTransform);
+			for (int i = 0; i < maxRarity; i++)
 			{
-				transform5.GetChild(l).gameObject.SetActive(false);
+				rarityTransform.GetChild(i).gameObject.SetActive(false);
 			}
-			for (int m = 0; m < mstMajin2.rarity; m++)
+			for (int i = 0; i < mstMajin2.rarity; i++)
 			{
-				transform5.GetChild(m).gameObject.SetActive(true);
+				rarityTransform.GetChild(i).gameObject.SetActive(true);
 			}
-			Transform transform6;
-			this.TryGetChild(transform, "Level", out transform6);
-			Transform transform7;
-			this.TryGetChild(transform6, "Num", out transform7);
-			transform7.GetComponent<UILabel>().text = this.charaParam[this.nowPage].majin2.level.ToString();
-			this.TryGetChildComponent<GenieTextureSetting>(transform, "Chara", out genieTextureSetting);
+			Transform levelTransform;
+			this.TryGetChild(iconTransform, "Level", out levelTransform);
+			Transform levelNumTransform;
+			this.TryGetChild(levelTransform, "Num", out levelNumTransform);
+			levelNumTransform.GetComponent<UILabel>().text = this.charaParam[this.nowPage].majin2.level.ToString();
+			this.TryGetChildComponent<GenieTextureSetting>(iconTransform, "Chara", out genieTextureSetting);
 			genieTextureSetting.SetGenieIconTexture(mstMajin2.id, GenieTextureManager.LoadTextureType.Icon);
 		}
 		if (this.charaParam[this.nowPage].majin1 != null && this.charaParam[this.nowPage].majin2 != null && this.charaParam[this.nowPage].majin3 != null)
@@ -1347,23 +1320,23 @@ public class DungeonChallengeMenu : UIBase
 			this.nowGenie3 = this.charaParam[this.nowPage].majin3;
 			this.genieIcon[2].SetActive(true);
 			this.SetGenieData(this.genieIcon[2], this.charaParam[this.nowPage].majin3);
-			this.TryGetChild(this.Status.transform, "DevilIcon3", out transform);
-			Transform transform8;
-			this.TryGetChild(transform, "Rarity", out transform8);
-			for (int n = 0; n < 6; n++)
+			this.TryGetChild(this.Status.transform, "DevilIcon3", out iconTransform);
+			Transform rarityTransform;
+			this.TryGetChild(iconTransform, "Rarity", out rarityTransform);
+			for (int i = 0; i < maxRarity; i++)
 			{
-				transform8.GetChild(n).gameObject.SetActive(false);
+				rarityTransform.GetChild(i).gameObject.SetActive(false);
 			}
-			for (int num = 0; num < mstMajin3.rarity; num++)
+			for (int i = 0; i < mstMajin3.rarity; i++)
 			{
-				transform8.GetChild(num).gameObject.SetActive(true);
+				rarityTransform.GetChild(i).gameObject.SetActive(true);
 			}
-			Transform transform9;
-			this.TryGetChild(transform, "Level", out transform9);
-			Transform transform10;
-			this.TryGetChild(transform9, "Num", out transform10);
-			transform10.GetComponent<UILabel>().text = this.charaParam[this.nowPage].majin3.level.ToString();
-			this.TryGetChildComponent<GenieTextureSetting>(transform, "Chara", out genieTextureSetting);
+			Transform levelTransform;
+			this.TryGetChild(iconTransform, "Level", out levelTransform);
+			Transform levelNumTransform;
+			this.TryGetChild(levelTransform, "Num", out levelNumTransform);
+			levelNumTransform.GetComponent<UILabel>().text = this.charaParam[this.nowPage].majin3.level.ToString();
+			this.TryGetChildComponent<GenieTextureSetting>(iconTransform, "Chara", out genieTextureSetting);
 			genieTextureSetting.SetGenieIconTexture(mstMajin3.id, GenieTextureManager.LoadTextureType.Icon);
 		}
 		this.SetCharacter();
@@ -1376,14 +1349,13 @@ public class DungeonChallengeMenu : UIBase
 	private void SetGenieData(GameObject obj, UserMajinParam genie)
 	{
 		UISprite uisprite = null;
-		Transform transform = null;
-		transform = obj.transform.FindChild("DevilAttackVlueLabel");
+		Transform transform = obj.transform.FindChild("DevilAttackVlueLabel");
 		if (transform != null)
 		{
-			UILabel component = transform.GetComponent<UILabel>();
-			if (component != null)
+			UILabel attackLabel = transform.GetComponent<UILabel>();
+			if (attackLabel != null)
 			{
-				component.text = genie.attack.ToString();
+				attackLabel.text = genie.attack.ToString();
 			}
 		}
 		transform = obj.transform.FindChild("Level");
@@ -1392,10 +1364,10 @@ public class DungeonChallengeMenu : UIBase
 			transform = transform.FindChild("Num");
 			if (transform != null)
 			{
-				UILabel component2 = transform.GetComponent<UILabel>();
-				if (component2 != null)
+				UILabel levelLabel = transform.GetComponent<UILabel>();
+				if (levelLabel != null)
 				{
-					component2.text = genie.level.ToString();
+					levelLabel.text = genie.level.ToString();
 				}
 			}
 		}
@@ -1463,8 +1435,6 @@ public class DungeonChallengeMenu : UIBase
 
 	private void SetStatus()
 	{
-		UserCharacterParam[] array = null;
-		array = this.charaParam;
 		if (this.nowViewMode == DungeonChallengeMenu.ViewMode.Attack)
 		{
 			// Updates every page, not just the current one, so pages that slide in already show
@@ -1473,15 +1443,15 @@ public class DungeonChallengeMenu : UIBase
 			{
 				if (this.charaParam[i].majin1 != null)
 				{
-					this.charaStatusContents[i].MajinContents[0].SetLabel("攻撃力", array[i].majin1.attack);
+					this.charaStatusContents[i].MajinContents[0].SetLabel("攻撃力", this.charaParam[i].majin1.attack);
 				}
 				if (this.charaParam[i].majin2 != null)
 				{
-					this.charaStatusContents[i].MajinContents[1].SetLabel("攻撃力", array[i].majin2.attack);
+					this.charaStatusContents[i].MajinContents[1].SetLabel("攻撃力", this.charaParam[i].majin2.attack);
 				}
 				if (this.charaParam[i].majin3 != null)
 				{
-					this.charaStatusContents[i].MajinContents[2].SetLabel("攻撃力", array[i].majin3.attack);
+					this.charaStatusContents[i].MajinContents[2].SetLabel("攻撃力", this.charaParam[i].majin3.attack);
 				}
 			}
 		}
@@ -1491,15 +1461,15 @@ public class DungeonChallengeMenu : UIBase
 			{
 				if (this.charaParam[j].majin1 != null)
 				{
-					this.charaStatusContents[j].MajinContents[0].SetLabel("Lv.", array[j].majin1.level);
+					this.charaStatusContents[j].MajinContents[0].SetLabel("Lv.", this.charaParam[j].majin1.level);
 				}
 				if (this.charaParam[j].majin2 != null)
 				{
-					this.charaStatusContents[j].MajinContents[1].SetLabel("Lv.", array[j].majin2.level);
+					this.charaStatusContents[j].MajinContents[1].SetLabel("Lv.", this.charaParam[j].majin2.level);
 				}
 				if (this.charaParam[j].majin3 != null)
 				{
-					this.charaStatusContents[j].MajinContents[2].SetLabel("Lv.", array[j].majin3.level);
+					this.charaStatusContents[j].MajinContents[2].SetLabel("Lv.", this.charaParam[j].majin3.level);
 				}
 			}
 		}
@@ -1507,8 +1477,8 @@ public class DungeonChallengeMenu : UIBase
 
 	private float MoveFunc(float _start, float _end, float _t)
 	{
-		float num = _end - _start;
-		return _t * _t * (3f - 2f * _t) * num + _start;
+		float range = _end - _start;
+		return _t * _t * (3f - 2f * _t) * range + _start;
 	}
 
 	/// <summary>
@@ -1521,11 +1491,11 @@ public class DungeonChallengeMenu : UIBase
 		{
 			// A flick is a release within 0.2 s that moved more than 0.15 of the screen width. For
 			// example, on a 1000 px wide screen that is more than 150 px.
-			if (this.pressEquipTimer < 0.2f)
+			if (this.pressEquipTimer < FlickTimeThreshold)
 			{
 				Vector3 vector = Input.mousePosition - this.startEquipMousePos;
-				float num = vector.x / (float)Screen.width;
-				if (num > 0.15f)
+				float flickRatio = vector.x / Screen.width;
+				if (flickRatio > FlickMoveShreshold)
 				{
 					this.pageChanging = true;
 					this.pageChangeMinus = true;
@@ -1533,7 +1503,7 @@ public class DungeonChallengeMenu : UIBase
 					this.moveStartX = this.EquipPanel.transform.localPosition.x;
 					this.moveParam = 0f;
 				}
-				else if (num < -0.15f)
+				else if (flickRatio < -FlickMoveShreshold)
 				{
 					this.pageChanging = true;
 					this.pageChangeMinus = false;
@@ -1546,7 +1516,7 @@ public class DungeonChallengeMenu : UIBase
 			{
 				// A slower drag turns the page only if the panel was released beyond ±150.
 				float x = this.EquipPanel.transform.localPosition.x;
-				if (x > 150f)
+				if (x > PageChangePosThreshold)
 				{
 					this.pageChanging = true;
 					this.pageChangeMinus = true;
@@ -1554,7 +1524,7 @@ public class DungeonChallengeMenu : UIBase
 					this.moveStartX = x;
 					this.moveParam = 0f;
 				}
-				else if (x < -150f)
+				else if (x < -PageChangePosThreshold)
 				{
 					this.pageChanging = true;
 					this.pageChangeMinus = false;
@@ -1594,18 +1564,18 @@ public class DungeonChallengeMenu : UIBase
 					// Converts the pointer movement to panel units, with the full screen width
 					// equal to 768. For example, 100 px on a 1080 px wide screen moves about 71
 					// units. The position is clamped to ±200.
-					float num2 = Input.mousePosition.x - this.equipMousePos.x;
-					num2 /= (float)Screen.width;
-					num2 *= 768f;
+					float dragX = Input.mousePosition.x - this.equipMousePos.x;
+					dragX /= Screen.width;
+					dragX *= 768f;
 					Vector3 localPosition = this.EquipPanel.transform.localPosition;
-					localPosition.x += num2;
-					if (localPosition.x >= 200f)
+					localPosition.x += dragX;
+					if (localPosition.x >= PageDragPosMax)
 					{
-						localPosition.x = 200f;
+						localPosition.x = PageDragPosMax;
 					}
-					else if (localPosition.x <= -200f)
+					else if (localPosition.x <= -PageDragPosMax)
 					{
-						localPosition.x = -200f;
+						localPosition.x = -PageDragPosMax;
 					}
 					this.EquipPanel.transform.localPosition = localPosition;
 				}
@@ -1619,17 +1589,17 @@ public class DungeonChallengeMenu : UIBase
 		}
 		else if (!this.pageChanging)
 		{
-			Vector3 localPosition2 = this.EquipPanel.transform.localPosition;
+			Vector3 localPosition = this.EquipPanel.transform.localPosition;
 			// With no press, the panel springs back to 0. At 60 fps the factor is about 0.83 per
 			// frame. The factor is clamped to 0 for frames longer than 0.1 s, so the panel never
 			// overshoots.
-			float num3 = 1f - Time.deltaTime * PanelSpringPower;
-			if (num3 < 0f)
+			float springFactor = 1f - Time.deltaTime * PanelSpringPower;
+			if (springFactor < 0f)
 			{
-				num3 = 0f;
+				springFactor = 0f;
 			}
-			localPosition2.x *= num3;
-			this.EquipPanel.transform.localPosition = localPosition2;
+			localPosition.x *= springFactor;
+			this.EquipPanel.transform.localPosition = localPosition;
 		}
 		this.oldPressEquip = this.onPressEquip;
 		if (this.pageChanging)
@@ -1638,32 +1608,26 @@ public class DungeonChallengeMenu : UIBase
 			// snapped back to 0 and the pages are re-laid out, so the new centre page sits where
 			// the panel was.
 			this.moveParam += Time.deltaTime;
-			float num4 = this.moveParam / 0.15f;
-			Vector3 localPosition3 = this.EquipPanel.transform.localPosition;
-			localPosition3.x = this.MoveFunc(this.moveStartX, this.moveTargetX, num4);
-			float num5 = (float)this.selectPage;
+			float progress = this.moveParam / PageChangeTime;
+			Vector3 localPosition = this.EquipPanel.transform.localPosition;
+			localPosition.x = this.MoveFunc(this.moveStartX, this.moveTargetX, progress);
+			float pagePosition = this.selectPage;
 			if (this.pageChangeMinus)
 			{
-				num5 -= localPosition3.x / this.moveTargetX;
+				pagePosition -= localPosition.x / this.moveTargetX;
 			}
 			else
 			{
-				num5 += localPosition3.x / this.moveTargetX;
+				pagePosition += localPosition.x / this.moveTargetX;
 			}
-			if (num4 >= 1f)
+			if (progress >= 1f)
 			{
 				SoundManager.PlaySEWithSeNo(SeNo.Select, 0f, 1f, false);
-				localPosition3.x = 0f;
+				localPosition.x = 0f;
 				this.pageChanging = false;
 				if (this.pageChangeMinus)
 				{
-					Debug.Log(string.Concat(new object[]
-					{
-						"SelectPage ******* ",
-						this.selectPage,
-						" *** ",
-						this.pageMax
-					}));
+					Debug.Log("SelectPage ******* " + this.selectPage + " *** " + this.pageMax);
 					// Page indices wrap at both ends. For example, with pageMax 4, going back from
 					// 0 gives 3 and going forward from 3 gives 0.
 					this.selectPage--;
@@ -1674,13 +1638,7 @@ public class DungeonChallengeMenu : UIBase
 				}
 				else
 				{
-					Debug.Log(string.Concat(new object[]
-					{
-						"SelectPage ******* ",
-						this.selectPage,
-						" *** ",
-						this.pageMax
-					}));
+					Debug.Log("SelectPage ******* " + this.selectPage + " *** " + this.pageMax);
 					this.selectPage++;
 					if (this.selectPage >= this.pageMax)
 					{
@@ -1691,7 +1649,7 @@ public class DungeonChallengeMenu : UIBase
 				this.ChangePage();
 				this.SetCharacter();
 			}
-			this.EquipPanel.transform.localPosition = localPosition3;
+			this.EquipPanel.transform.localPosition = localPosition;
 		}
 	}
 
@@ -1706,8 +1664,8 @@ public class DungeonChallengeMenu : UIBase
 				// Only horizontal movement turns the model: dragging across the full screen width
 				// is 360 degrees of yaw. The base position is updated every frame, so each frame
 				// applies only its own movement.
-				vector.x = vector.x / (float)Screen.width * 360f;
-				vector.y = vector.y / (float)Screen.width * 360f;
+				vector.x = vector.x / Screen.width * DragSpeedCoefficient;
+				vector.y = vector.y / Screen.width * DragSpeedCoefficient;
 				Quaternion rotation = this.actorArray[this.nowActorIndex].MyTransform.rotation;
 				rotation = Quaternion.AngleAxis(-vector.x, Vector3.up) * rotation;
 				this.actorArray[this.nowActorIndex].MyTransform.rotation = rotation;

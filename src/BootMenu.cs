@@ -260,11 +260,11 @@ public class BootMenu : UIBase
     {
         // The shared counter picks the actor in rotation. With 15 entries, a counter of 16 selects
         // entry 1. It advances after the title clip, so one run plays one actor's set.
-        int num = Config.systemVoiceCounter % systemVoiceName.Length;
-        var index2 = systemVoiceName[num].voiceName[index];
-        var actorName = systemVoiceName[num].actorName;
+        int actorIndex = Config.systemVoiceCounter % systemVoiceName.Length;
+        var voicePath = systemVoiceName[actorIndex].voiceName[index];
+        var actorName = systemVoiceName[actorIndex].actorName;
 
-        AudioClip voice = Resources.Load<AudioClip>(index2.ToString());
+        AudioClip voice = Resources.Load<AudioClip>(voicePath);
         AudioSource audioSource = gameObject.AddComponent<AudioSource>();
 
         float actorGroupVolume = SoundManager.GetCharaVoiceVolume((int)actorName);
@@ -275,7 +275,7 @@ public class BootMenu : UIBase
         // 鳴り終わるまで残す
         Destroy(audioSource, delay + voice.length);
 
-        if (index == systemVoiceName[num].voiceName.Length - 1)
+        if (index == systemVoiceName[actorIndex].voiceName.Length - 1)
         {
             Config.systemVoiceCounter++;
         }
@@ -596,9 +596,9 @@ public class BootMenu : UIBase
             PopUpSelectMenu cs = obj.GetComponent<PopUpSelectMenu>();
 
             cs.setPopMenu_simple(
-                (PopUpSelectMenu.EPopUpEnum num) =>
+                (PopUpSelectMenu.EPopUpEnum answer) =>
                 {
-                    if (num == PopUpSelectMenu.EPopUpEnum.YES)
+                    if (answer == PopUpSelectMenu.EPopUpEnum.YES)
                     {
 
                         var tempStr = string.Empty;
@@ -808,7 +808,7 @@ public class BootMenu : UIBase
         {
 
             TweenAlpha.Begin(animationObj, 0, 0);
-            TweenScale.Begin(animationObj, 0, new Vector3(1f, 1f, 1f));
+            TweenScale.Begin(animationObj, 0, Vector3.one);
             yield return new WaitForSeconds(speed1);
 
             TweenAlpha.Begin(animationObj, speed2, 1f);

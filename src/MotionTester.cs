@@ -530,9 +530,9 @@ public class MotionTester : MonoBehaviour
 					// This impulse is the negative of the current momentum, which cancels the velocity.
 					// When gravity is on, the vertical part is kept so the body still falls or
 					// rises.
-					Vector3 val = Vector3.zero - Actor.velocity;
-					if (Actor.useGravity) val.y = 0;
-					Actor.AddForce(val * Actor.mass, ForceMode.Impulse);
+					Vector3 counterVelocity = Vector3.zero - Actor.velocity;
+					if (Actor.useGravity) counterVelocity.y = 0;
+					Actor.AddForce(counterVelocity * Actor.mass, ForceMode.Impulse);
 					break;
 				case ForceType.UP_FORCE:
 					UpForce(_val);
@@ -645,7 +645,7 @@ public class MotionTester : MonoBehaviour
 							_bullet.MyTransform.localRotation = Quaternion.Euler(0, _dir, 0) * _bullet.MyTransform.localRotation;
 							_dir += Data.Direction;
 
-							_bullet.Move.Do(Data.Speed, new Vector3(0, 1, 0), true);
+							_bullet.Move.Do(Data.Speed, Vector3.up, true);
 
 							break;
 					}
@@ -1142,16 +1142,16 @@ public class MotionTester : MonoBehaviour
 	{
 		// Only the "Right" and "Left" children are moved onto the hands. The rest of the
 		// instantiated copy is then destroyed.
-		var original = Instantiate(WeaponManager.Instance.Create(_weaponID)) as GameObject;
-		if (original == null)
+		var weaponCopy = Instantiate(WeaponManager.Instance.Create(_weaponID));
+		if (weaponCopy == null)
 		{
 			return;
 		}
 
-		EquipToRightHand(original);
-		EquipToLeftHand(original);
+		EquipToRightHand(weaponCopy);
+		EquipToLeftHand(weaponCopy);
 
-		Destroy(original);
+		Destroy(weaponCopy);
 
 		// The animator parameter takes the enum's numeric value. The enum order must therefore
 		// match what the controller expects.

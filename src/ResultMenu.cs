@@ -301,8 +301,8 @@ public class ResultMenu : UIBase
 				nowMode = Mode.Thired;			
 				resultMenus[2].SetActive(true);
 				nowView = resultMenus[2];
-				var tm = resultMenus[2].GetComponent<ThiredResult>();
-				tm.StartAnim();
+				var mapPanel = resultMenus[2].GetComponent<ThiredResult>();
+				mapPanel.StartAnim();
 				isPhase3Start = false;
 			}
 			else if( isPhase4Start )
@@ -332,8 +332,8 @@ public class ResultMenu : UIBase
 				titleObject.SetActive(false);
 				nowMode = Mode.Thired;			
 				
-				var tm = resultMenus[2].GetComponent<ThiredResult>();
-				tm.StartAnim();
+				var mapPanel = resultMenus[2].GetComponent<ThiredResult>();
+				mapPanel.StartAnim();
 				isPhase3Start = false;
 				resultMenus[2].SetActive(true);
 			}
@@ -725,7 +725,7 @@ public class SecondResult : MonoBehaviour
 	[SerializeField]
 	private float listDelayTime;
 	
-	private List<TweenPosition>     list    = new List<TweenPosition>();
+	private List<TweenPosition>     rowTweens    = new List<TweenPosition>();
 	private List<GameObject> objList = new List<GameObject>();
 	
 	[SerializeField]
@@ -769,7 +769,7 @@ public class SecondResult : MonoBehaviour
 
 	private void Start ()
 	{
-		list.Clear();
+		rowTweens.Clear();
 		objList.Clear();
 	}
 	
@@ -827,7 +827,7 @@ public class SecondResult : MonoBehaviour
 		{
 			if (endParam.init_cleared)
 			{
-				GameObject obj = Instantiate(scrollObject) as GameObject;
+				GameObject obj = Instantiate(scrollObject);
 				obj.GetComponent<MissionResultObject>().SetDataFirstClearForMap();
 				Transform t       = obj.transform;
 				t.parent          = scrollObject.transform.parent;
@@ -837,7 +837,7 @@ public class SecondResult : MonoBehaviour
 				TweenPosition tween = obj.GetComponent<TweenPosition>();
 				tween.from          = new Vector3(-1024f,       cnt * -heightInterval, 0);
 				tween.to            = new Vector3(0, cnt * -heightInterval, 0);
-				list.Add(tween);
+				rowTweens.Add(tween);
 				objList.Add(obj);
 				
 				cnt++;
@@ -854,7 +854,7 @@ public class SecondResult : MonoBehaviour
 			{
 				if (scrollObject != null)
 				{
-					GameObject obj = Instantiate(scrollObject) as GameObject;
+					GameObject obj = Instantiate(scrollObject);
 					obj.GetComponent<MissionResultObject>().SetData(endParam, endParam.achievements[i]);
 					Transform t       = obj.transform;		
 					t.parent          = scrollObject.transform.parent;
@@ -864,7 +864,7 @@ public class SecondResult : MonoBehaviour
 					TweenPosition tween = obj.GetComponent<TweenPosition>();
 					tween.from          = new Vector3(-1024f,       cnt * -heightInterval, 0);
 					tween.to            = new Vector3(0, cnt * -heightInterval, 0);
-					list.Add(tween);		
+					rowTweens.Add(tween);		
 					objList.Add(obj);
 					
 					cnt++;
@@ -880,7 +880,7 @@ public class SecondResult : MonoBehaviour
 		
 			if (endParam.init_cleared)
 			{
-				GameObject obj = Instantiate(scrollObject) as GameObject;
+				GameObject obj = Instantiate(scrollObject);
 				obj.GetComponent<MissionResultObject>().SetDataForFirstClear();
 				Transform t       = obj.transform;		
 				t.parent          = scrollObject.transform.parent;
@@ -890,7 +890,7 @@ public class SecondResult : MonoBehaviour
 				TweenPosition tween = obj.GetComponent<TweenPosition>();
 				tween.from          = new Vector3(-1024f,       cnt * -heightInterval, 0);
 				tween.to            = new Vector3(0, cnt * -heightInterval, 0);
-				list.Add(tween);		
+				rowTweens.Add(tween);		
 				objList.Add(obj);
 				
 				cnt++;
@@ -955,12 +955,12 @@ public class SecondResult : MonoBehaviour
 	public void OnClickTest()
 	{
 		float delay = 0;
-		for (int i = 0; i < list.Count; ++i)
+		for (int i = 0; i < rowTweens.Count; ++i)
 		{
 			delay += listDelayTime;
-			list[i].delay = delay;
-			list[i].PlayForward();
-			list[i].ResetToBeginning();
+			rowTweens[i].delay = delay;
+			rowTweens[i].PlayForward();
+			rowTweens[i].ResetToBeginning();
 		}
 	}
 	
@@ -972,15 +972,15 @@ public class SecondResult : MonoBehaviour
 	public void StartAnim()
 	{
 		float delay = 0;
-		for (int i = 0; i < list.Count; ++i)
+		for (int i = 0; i < rowTweens.Count; ++i)
 		{
 			delay += listDelayTime;
-			list[i].delay = delay;
-			list[i].PlayForward();
+			rowTweens[i].delay = delay;
+			rowTweens[i].PlayForward();
 			
-			if (i == list.Count - 1)
+			if (i == rowTweens.Count - 1)
 			{
-				list[i].SetOnFinished(Finish);
+				rowTweens[i].SetOnFinished(Finish);
 			}
 		}
 
@@ -1033,11 +1033,11 @@ public class ThiredResult : MonoBehaviour
 	
 	[SerializeField]
 	private float listDelayTime;
-	private List<TweenPosition> list              = new List<TweenPosition>();
+	private List<TweenPosition> rowTweens              = new List<TweenPosition>();
 
 	private void Start ()
 	{
-		list.Clear();
+		rowTweens.Clear();
 	}
 
 	private void Update ()
@@ -1067,7 +1067,7 @@ public class ThiredResult : MonoBehaviour
 		
 		for(int i = 0; i < endGameParam.maps.Length; i++)
 		{
-			GameObject obj = Instantiate(listObject) as GameObject;
+			GameObject obj = Instantiate(listObject);
 			obj.GetComponent<TreasureMapObject>().SetData(endGameParam.maps[i].id);
 			Transform t             = obj.transform;
 			t.parent       	  = listObject.transform.parent;
@@ -1077,7 +1077,7 @@ public class ThiredResult : MonoBehaviour
 			TweenPosition tween = obj.GetComponent<TweenPosition>();
 			tween.from    = new Vector3(-1024f, cnt * -heightInterval, 0);
 			tween.to      = new Vector3(0, cnt * -heightInterval, 0);
-			list.Add(tween);
+			rowTweens.Add(tween);
 			
 			cnt++;
 		}
@@ -1097,11 +1097,11 @@ public class ThiredResult : MonoBehaviour
 		tweenTitleObj1.PlayForward();
 		tweenTitleObj2.PlayForward();
 		
-		for (int i = 0; i < list.Count; ++i)
+		for (int i = 0; i < rowTweens.Count; ++i)
 		{
 			delay           += listDelayTime;
-			list[i].delay    = delay;
-			list[i].PlayForward();
+			rowTweens[i].delay    = delay;
+			rowTweens[i].PlayForward();
 		}
 
 		SoundManager.PlaySEWithSeNo(SeNo.QuestMap);

@@ -44,7 +44,7 @@ public class TestTween : MonoBehaviourBase {
             } else {
                 // The sine goes from 0 up to 1 and back to 0, so the scale rises to 1 + Scale (1.5
                 // by default) and returns to 1.
-                scale += Mathf.Sin(theta * (Mathf.PI / 180.0f)) * this.Scale;
+                scale += Mathf.Sin(theta * Mathf.Deg2Rad) * this.Scale;
             }
 
             // The frame that passes 180 degrees writes scale 1, so the object always ends at its

@@ -76,7 +76,7 @@ public class ChapterListContent : MonoBehaviour
 		{
 			// A locked chapter fades its content and story label backwards instead of hiding them,
 			// so the unlock effect can fade them in again later.
-			TweenAlpha objAlpha = transform.gameObject.transform.FindChild("ChapterObject").GetComponent<TweenAlpha>();
+			TweenAlpha objAlpha = transform.FindChild("ChapterObject").GetComponent<TweenAlpha>();
 			objAlpha.PlayReverse();
 			storyLabel.PlayReverse();
 			backGround.spriteName = "frame06";
@@ -131,7 +131,7 @@ public class ChapterListContent : MonoBehaviour
 		// A centering component takes priority; otherwise the clipped panel is sprung so the
 		// tapped item stays in view.
 		var centerOnChild = NGUITools.FindInParents<UICenterOnChild>(gameObject);
-		var scrollView = NGUITools.FindInParents<UIPanel>(gameObject);
+		var panel = NGUITools.FindInParents<UIPanel>(gameObject);
 
 		if (centerOnChild != null)
 		{
@@ -140,21 +140,21 @@ public class ChapterListContent : MonoBehaviour
 				centerOnChild.CenterOn(transform);
 			}
 		}
-		else if (scrollView != null && scrollView.clipping != UIDrawCall.Clipping.None)
+		else if (panel != null && panel.clipping != UIDrawCall.Clipping.None)
 		{
-			UIScrollView sv = scrollView.GetComponent<UIScrollView>();
+			UIScrollView sv = panel.GetComponent<UIScrollView>();
 			// Negates the item's local position in the panel so the panel moves that item to its
 			// origin; axes that cannot scroll keep their current value.
-			Vector3 targetPos = -scrollView.cachedTransform.InverseTransformPoint(transform.position);
+			Vector3 targetPos = -panel.cachedTransform.InverseTransformPoint(transform.position);
 			if (!sv.canMoveHorizontally) 
 			{
-				targetPos.x = scrollView.cachedTransform.localPosition.x;
+				targetPos.x = panel.cachedTransform.localPosition.x;
 			}
 			if (!sv.canMoveVertically) 
 			{
-				targetPos.y = scrollView.cachedTransform.localPosition.y;
+				targetPos.y = panel.cachedTransform.localPosition.y;
 			}
-			SpringPanel.Begin(scrollView.cachedGameObject, targetPos, 6f);
+			SpringPanel.Begin(panel.cachedGameObject, targetPos, 6f);
 		}
 		#endregion
 	}
@@ -173,8 +173,8 @@ public class ChapterListContent : MonoBehaviour
 
 	private IEnumerator Test()
 	{
-		TweenAlpha objAlpha = transform.gameObject.transform.FindChild("ChapterObject").GetComponent<TweenAlpha>();
-		TweenAlpha dummyAlpha = transform.gameObject.transform.FindChild("DummyBackground").GetComponent<TweenAlpha>();
+		TweenAlpha objAlpha = transform.FindChild("ChapterObject").GetComponent<TweenAlpha>();
+		TweenAlpha dummyAlpha = transform.FindChild("DummyBackground").GetComponent<TweenAlpha>();
 		dummyBackGround.SetActive(true);
 
 		// Waits before the reveal so the dummy background shows first.

@@ -101,7 +101,7 @@ public class DifficultyListContent : MonoBehaviour
 	private void SetUseCharacter()
 	{
 		var characterList  = ModelManager.UserDataModel.uParam.characters;
-		int num = 0;
+		int slot = 0;
 
 		if(characterList != null)
 		{
@@ -109,15 +109,15 @@ public class DifficultyListContent : MonoBehaviour
 			// are hidden below.
 			foreach(var c in characterList) 
 			{
-				charaSprits[num].gameObject.SetActive(true);
-				charaSprits[num].spriteName = "chara_icon" + c.character_id;
-				num++;
+				charaSprits[slot].gameObject.SetActive(true);
+				charaSprits[slot].spriteName = "chara_icon" + c.character_id;
+				slot++;
 			}	
 		}	
 
-		for(; num < charaSprits.Length; num++) 
+		for(; slot < charaSprits.Length; slot++) 
 		{
-			charaSprits[num].gameObject.SetActive(false);
+			charaSprits[slot].gameObject.SetActive(false);
 		}
 	}
 

@@ -138,17 +138,17 @@ public class DungeonDifficultyMenu : UIBase
 	private void CreateMapDifficultyList()
 	{
 		tweenBarrier.SetActive(true);
-		int num = 0;		
+		int row = 0;		
 		float delayTime = 0f;
 		float addDelayTime = 0.1f;
-		int moveX = 290;
+		int heightInterval = 290;
 
 		// Built from the last entry so later entries sit higher; each row slides up 1000 units
 		// from below into place 290 units apart, starting 0.1 seconds after the row before.
 		for (int i = mapGenreParam.maps.Length - 1; i >= 0; i--)
 		{
 			//リストオブジェクト
-			var listObj = Instantiate(difficultyListBase) as GameObject;	
+			var listObj = Instantiate(difficultyListBase);	
 			listObj.GetComponent<DifficultyListContent>().GetDifficultyDataForMap(mapGenreParam.maps[i]);
 			Debug.Log("MapId ******** " + mapGenreParam.maps[i].user_id);
 			TweenPosition pos = listObj.GetComponent<TweenPosition>();
@@ -156,8 +156,8 @@ public class DungeonDifficultyMenu : UIBase
 			Transform trans = listObj.transform; //list
 			trans.parent = difficultyListBase.transform.parent;
 			trans.localScale = new Vector3(1, 1, 1);
-			pos.from = new Vector3(0 , num * -moveX - 1000, 0);
-			pos.to = new Vector3(0 ,num * -moveX ,0);
+			pos.from = new Vector3(0 , row * -heightInterval - 1000, 0);
+			pos.to = new Vector3(0 ,row * -heightInterval ,0);
 			delayTime += addDelayTime;
 			pos.delay = delayTime;
 			pos.duration = 0.3f;
@@ -170,7 +170,7 @@ public class DungeonDifficultyMenu : UIBase
 				BarrierRelease();
 			}
 
-			num++;
+			row++;
 		}
 	}
 	#endregion
@@ -222,23 +222,23 @@ public class DungeonDifficultyMenu : UIBase
 	private void CreateEventDifficultyList()
 	{		
 		tweenBarrier.SetActive(true);
-		int num = 0;
+		int row = 0;
 		float delayTime = 0f;
 		float addDelayTime = 0.1f;
-		int moveX = 290;
+		int heightInterval = 290;
 
 		for (int i = eventQuestParam.quests.Length - 1; i >= 0; i--)
 		{
 			//リストオブジェクト
-			var listObj = Instantiate(difficultyListBase) as GameObject;	
+			var listObj = Instantiate(difficultyListBase);	
 			listObj.GetComponent<DifficultyListContent>().GetDifficultyDataForEvent(eventQuestParam.quests[i]);
 			TweenPosition pos = listObj.GetComponent<TweenPosition>();
 
 			Transform trans = listObj.transform; //list
 			trans.parent = difficultyListBase.transform.parent;
 			trans.localScale = new Vector3(1, 1, 1);
-			pos.from = new Vector3(0 , num * -moveX - 1000, 0);
-			pos.to = new Vector3(0 ,num * -moveX ,0);
+			pos.from = new Vector3(0 , row * -heightInterval - 1000, 0);
+			pos.to = new Vector3(0 ,row * -heightInterval ,0);
 			delayTime += addDelayTime;
 			pos.delay = delayTime;
 			pos.duration = 0.3f;
@@ -250,7 +250,7 @@ public class DungeonDifficultyMenu : UIBase
 				BarrierRelease();
 			}
 
-			num++;
+			row++;
 		}
 	}
 	#endregion

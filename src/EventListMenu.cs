@@ -230,7 +230,7 @@ public class EventListMenu : UIBase
 
         int setY = 0;
         float delay = 0.0f;
-        container = Instantiate(objectBox) as GameObject;
+        container = Instantiate(objectBox);
         Transform containerTrans = container.transform;
         container.transform.parent = eventScrollView.transform;
         container.name = "Container";
@@ -254,7 +254,7 @@ public class EventListMenu : UIBase
                 // Type 8 events are listed only under the LimitedEvent tab.
                 if(eventQuests[i].type != 8)
                 {
-                    GameObject eventListBase = Instantiate(eventListBaseObject) as GameObject;
+                    GameObject eventListBase = Instantiate(eventListBaseObject);
                     eventListBase.GetComponent<EventListMenuContent>().GetEventData(eventQuests[i]);
                     Transform eventListBaseTrans = eventListBase.transform;
                     eventListBaseTrans.parent = container.transform;
@@ -311,7 +311,7 @@ public class EventListMenu : UIBase
         int setY = 0;
         int innerFor = 0;
         float delay = 0.0f;
-        container = Instantiate(objectBox) as GameObject;
+        container = Instantiate(objectBox);
         Transform containerTrans = container.transform;
         container.transform.parent = eventScrollView.transform;
         container.name = "Container";
@@ -366,7 +366,7 @@ public class EventListMenu : UIBase
                 var questId = friend.quest_id;
                 var categoryParam = questCategoryDict[questId];
 
-                GameObject eventListBase = Instantiate(eventListBaseObject) as GameObject;
+                GameObject eventListBase = Instantiate(eventListBaseObject);
                 EventListMenuContent content = eventListBase.GetComponent<EventListMenuContent>();
                 content.GetEventDataForFriend(friend, categoryParam, questId);
                 Transform eventListBaseTrans = eventListBase.transform;
@@ -412,7 +412,7 @@ public class EventListMenu : UIBase
 
         int setY = 0;
         float delay = 0.0f;
-        container = Instantiate(objectBox) as GameObject;
+        container = Instantiate(objectBox);
         Transform containerTrans = container.transform;
         container.transform.parent = eventScrollView.transform;
         container.name = "Container";
@@ -441,7 +441,7 @@ public class EventListMenu : UIBase
             {
                 if(eventQuests[i].type == 8)
                 {
-                    GameObject eventListBase = Instantiate(eventListBaseObject) as GameObject;
+                    GameObject eventListBase = Instantiate(eventListBaseObject);
                     eventListBase.GetComponent<EventListMenuContent>().GetEventData(eventQuests[i]);
                     Transform eventListBaseTrans = eventListBase.transform;
                     eventListBaseTrans.parent = container.transform;
@@ -498,19 +498,19 @@ public class EventListMenu : UIBase
     #region
     private void InitMenu()
     {
-        bool flag = false;
+        bool hasLimitedEvent = false;
         // Opens on the LimitedEvent tab when any type 8 event exists, otherwise on the in-session
         // tab.
         for(int i = 0;i < eventQuests.Length;i++)
         {
             if(eventQuests[i].type == 8)
             {
-                flag = true;
+                hasLimitedEvent = true;
                 break;
             }
         }
 
-        if(flag)
+        if(hasLimitedEvent)
         {
             // tabSliderObject index 2 is the LimitedEvent tab and index 0 the in-session tab.
             tabCenterChild.CenterOn(tabSliderObject[2]);
@@ -535,7 +535,7 @@ public class EventListMenu : UIBase
         }
         // 開いたタブを覚え直す (static は前に開いたときの値のまま)
         prevSelectTabName = prevCenterObject.name;
-        tabNumBer = flag ? 2 : 0;
+        tabNumBer = hasLimitedEvent ? 2 : 0;
         // Set last, so Update ignores the tab strip until the first list is built.
         isEventCreateFinish = true;
     }

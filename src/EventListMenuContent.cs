@@ -235,9 +235,9 @@ public class EventListMenuContent : MonoBehaviour
 
             limitedOrGuerrillaSprite.spriteName = categoryStr;
             UISpriteData spriteData = limitedOrGuerrillaSprite.GetAtlasSprite();
-            var collider = limitedOrGuerrillaSprite.GetComponent<UIRect>();
+            var rect = limitedOrGuerrillaSprite.GetComponent<UIRect>();
             // The badge's rect is sized to the atlas sprite, so each sprite shows at its own size.
-            collider.SetRect( 0, 0, spriteData.width, spriteData.height);
+            rect.SetRect( 0, 0, spriteData.width, spriteData.height);
             limitedOrGuerrillaSprite.transform.localPosition = new Vector3(-2,2,0);
         }
         else
@@ -247,8 +247,8 @@ public class EventListMenuContent : MonoBehaviour
 
             daySprite.spriteName = categoryStr;
             UISpriteData spriteData = daySprite.GetAtlasSprite();
-            var collider = daySprite.GetComponent<UIRect>();
-            collider.SetRect( 0, 0, spriteData.width, spriteData.height);
+            var rect = daySprite.GetComponent<UIRect>();
+            rect.SetRect( 0, 0, spriteData.width, spriteData.height);
             daySprite.transform.localPosition = new Vector3(-30,0,0);
         }
     }
@@ -302,8 +302,8 @@ public class EventListMenuContent : MonoBehaviour
 
             limitedOrGuerrillaSpriteForFriend.spriteName = categoryStr;
             UISpriteData spriteData = limitedOrGuerrillaSpriteForFriend.GetAtlasSprite();
-            var collider = limitedOrGuerrillaSpriteForFriend.GetComponent<UIRect>();
-            collider.SetRect( 0, 0, spriteData.width, spriteData.height);
+            var rect = limitedOrGuerrillaSpriteForFriend.GetComponent<UIRect>();
+            rect.SetRect( 0, 0, spriteData.width, spriteData.height);
             limitedOrGuerrillaSpriteForFriend.transform.localPosition = new Vector3(-2,2,0);
         }
         else
@@ -313,8 +313,8 @@ public class EventListMenuContent : MonoBehaviour
 
             daySpriteForFriend.spriteName = categoryStr;
             UISpriteData spriteData = daySpriteForFriend.GetAtlasSprite();
-            var collider = daySpriteForFriend.GetComponent<UIRect>();
-            collider.SetRect( 0, 0, spriteData.width, spriteData.height);
+            var rect = daySpriteForFriend.GetComponent<UIRect>();
+            rect.SetRect( 0, 0, spriteData.width, spriteData.height);
             daySpriteForFriend.transform.localPosition = new Vector3(-30,0,0);
         }
     }
@@ -376,15 +376,15 @@ public class EventListMenuContent : MonoBehaviour
     #region
     private void SetDailyQuestSprite(int _id, int _category)
     {
-        UIRect collider = null;
+        UIRect rect = null;
         UISpriteData spriteData = null;
         // Categories 6 and 7 always show the money icon at full size, whatever the genre.
         if(_category == 6  || _category == 7) // レアデイリーはお金をだす
         {
             materialIcon.spriteName = "money";
             spriteData = materialIcon.GetAtlasSprite();
-            collider = materialIcon.GetComponent<UIRect>();
-            collider.SetRect( 0, 0, spriteData.width, spriteData.height);
+            rect = materialIcon.GetComponent<UIRect>();
+            rect.SetRect( 0, 0, spriteData.width, spriteData.height);
             materialIcon.transform.localPosition = Vector3.zero;
             return;
         }
@@ -411,9 +411,9 @@ public class EventListMenuContent : MonoBehaviour
         }
 
         spriteData = materialIcon.GetAtlasSprite();
-        collider = materialIcon.GetComponent<UIRect>();
+        rect = materialIcon.GetComponent<UIRect>();
         // Material icons are shown at 60 % of their atlas size, so 100 x 80 becomes 60 x 48.
-        collider.SetRect( 0, 0, spriteData.width * 0.6f, spriteData.height * 0.6f);
+        rect.SetRect( 0, 0, spriteData.width * 0.6f, spriteData.height * 0.6f);
         materialIcon.transform.localPosition = Vector3.zero;
     }
 #endregion

@@ -167,20 +167,20 @@ public class TreasuremapMenu : UIBase
 		else if (tabCenterChild.centeredObject != null && !tabScrollView.isDragging)	//スクロールが止まってかつセンターチャイルドが判定したものが
 																				//null以外
 		{
-			// The name is misleading: it ends up false when the centered tab is the same as last
+			// isTabChanged ends up false when the centered tab is the same as last
 			// frame's. That makes the list build below run only when the centered tab has changed.
-			bool isSameTab = true;	//現在のタブと前に選択したタブが同じかどうか
+			bool isTabChanged = true;	//現在のタブと前に選択したタブが同じかどうか
 			GameObject nowCenterObject = tabCenterChild.centeredObject;
 			if (prevCenterObject != null && prevCenterObject.name == nowCenterObject.name) 
 			{
-				isSameTab = false;
+				isTabChanged = false;
 				isSliderSoundStart = true;
 			}
 			tabScaleObject = nowCenterObject.GetComponent<TweenScale>();	//センターチャイルドで判定されたものにTweenScaleを取得
 			tabScaleObject.PlayForward();		//拡大するアニメーション
 			// Runs once per change of centered tab. The nowMapState guard inside each Create*List
 			// also prevents rebuilding the list that is already shown.
-			if (!createListOnce && isSameTab)			//リストの生成は初回一回だけ
+			if (!createListOnce && isTabChanged)			//リストの生成は初回一回だけ
 			{
 				if (isSliderSoundStart)
 				{
@@ -295,7 +295,7 @@ public class TreasuremapMenu : UIBase
 		int count = 0;			//格納したオブジェクトの数
 		float delayTime = 0f;
 
-		container = Instantiate(objectBox) as GameObject;	//マップリストコンテナの作成
+		container = Instantiate(objectBox);	//マップリストコンテナの作成
 		Transform con_trans = container.transform;				//オブジェクトのトランスフォーム
 		container.transform.parent = mapScrollView.transform;	//親をスクロールビューに
 		container.name = "Container";						//名前の設定
@@ -320,7 +320,7 @@ public class TreasuremapMenu : UIBase
 			//マップリストのコンテンツを繰り返し生成
 			for (int i = 0; i < mapGenreList.Count; i++)
 			{
-				GameObject box = Instantiate(mapListBaseObject) as GameObject;	//マップリストベースオブジェクトの作成
+				GameObject box = Instantiate(mapListBaseObject);	//マップリストベースオブジェクトの作成
 				box.GetComponent<TreasuremapListContent>().GetMapData (mapGenreList[i]);	//取得した宝地図のデータを格納
 				Transform box_trans = box.transform;			//ベースオブジェクトのトランスフォーム
 				box_trans.parent = container.transform;			//親をマップリストコンテナの子に設定
@@ -397,7 +397,7 @@ public class TreasuremapMenu : UIBase
 		int count = 0;			//格納したオブジェクトの数
 		float delayTime = 0f;
 
-		container = Instantiate(objectBox) as GameObject;	//マップリストコンテナの作成
+		container = Instantiate(objectBox);	//マップリストコンテナの作成
 		Transform con_trans = container.transform;				//オブジェクトのトランスフォーム
 		container.transform.parent = mapScrollView.transform;	//親をスクロールビューに
 		container.name = "Container";							//名前の設定
@@ -419,7 +419,7 @@ public class TreasuremapMenu : UIBase
 			//マップリストのコンテンツを繰り返し生成
 			for (int i = 0; i < roomList.Count; i++)
 			{
-				GameObject box = Instantiate(mapListBaseObject) as GameObject;	//マップリストベースオブジェクトの作成
+				GameObject box = Instantiate(mapListBaseObject);	//マップリストベースオブジェクトの作成
 				box.GetComponent<TreasuremapListContent>().GetRoomData (roomList[i]);	//取得したルーム情報を格納
 				Transform box_trans = box.transform;			//ベースオブジェクトのトランスフォーム
 				box_trans.parent = container.transform;			//親をマップリストコンテナの子に設定
@@ -492,7 +492,7 @@ public class TreasuremapMenu : UIBase
 		int count = 0;			//格納したオブジェクトの数
 		float delayTime = 0f;
 
-		container = Instantiate(objectBox) as GameObject;	//マップリストコンテナの作成
+		container = Instantiate(objectBox);	//マップリストコンテナの作成
 		Transform con_trans = container.transform;				//オブジェクトのトランスフォーム
 		container.transform.parent = mapScrollView.transform;	//親をスクロールビューに
 		container.name = "Container";							//名前の設定
@@ -513,7 +513,7 @@ public class TreasuremapMenu : UIBase
 			//マップリストのコンテンツを繰り返し生成
 			for (int i = 0; i < friendList.Count; i++)
 			{
-				GameObject box = Instantiate(mapListBaseObject) as GameObject;	//マップリストベースオブジェクトの作成
+				GameObject box = Instantiate(mapListBaseObject);	//マップリストベースオブジェクトの作成
 				box.GetComponent<TreasuremapListContent>().GetRoomData (friendList[i]);	//取得したフレンドのルーム情報を格納
 				Transform box_trans = box.transform;			//ベースオブジェクトのトランスフォーム
 				box_trans.parent = container.transform;			//親をマップリストコンテナの子に設定

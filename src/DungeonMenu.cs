@@ -89,9 +89,9 @@ public class DungeonMenu : UIBase
 		}
 		for (int i = 0; i < chapters.Count; i++)
 		{
-			int num = chapters[i].Key;
-			GameObject obj = Instantiate(chapterBase) as GameObject;
-			obj.name = "Chapter" + num;
+			int chapterNum = chapters[i].Key;
+			GameObject obj = Instantiate(chapterBase);
+			obj.name = "Chapter" + chapterNum;
 			obj.transform.parent = chapterBase.transform.parent;
 			obj.transform.localPosition = new Vector3(i * chapterSpace, 0, 0);
 			obj.transform.localScale = Vector3.one;
@@ -99,8 +99,8 @@ public class DungeonMenu : UIBase
 
 			// リザルトで開放されたチャプターは閉じた姿から開放演出を始める
 			ChapterListContent content = obj.GetComponent<ChapterListContent>();
-			content.SetChapterData(num, IsOpen(chapters, i) && !(isCleared && num == prevChapterNum));
-			if (num == prevChapterNum)
+			content.SetChapterData(chapterNum, IsOpen(chapters, i) && !(isCleared && chapterNum == prevChapterNum));
+			if (chapterNum == prevChapterNum)
 			{
 				prevCenterObject = obj;
 				content.StartNewEffect();
@@ -127,7 +127,7 @@ public class DungeonMenu : UIBase
 		int i = 0;
 		foreach (UserQuestParam quest in quests.Where(q => q.chapter == chapterNum))
 		{
-			GameObject row = Instantiate(sectionBase) as GameObject;
+			GameObject row = Instantiate(sectionBase);
 			row.name = "Section" + quest.section;
 			row.transform.parent = sectionBase.transform.parent;
 			row.transform.localPosition = new Vector3(0, -sectionSpace * i++, 0);

@@ -41,7 +41,7 @@ public class PopUpSelectMenu : MonoBehaviour
 	// OK だけのお知らせ
 	public void setPopMenu_NotEnoughStone()
 	{
-		setPopMenu_simple(num => { }, "魔光石が足りません", "OK", string.Empty);
+		setPopMenu_simple(answer => { }, "魔光石が足りません", "OK", string.Empty);
 		noButton.SetActive(false);
 	}
 
@@ -50,9 +50,9 @@ public class PopUpSelectMenu : MonoBehaviour
 	/// </summary>
 	public void setPopMenu_ItemShop(Action<UserItemParam> callback, UserItemParam itemParam)
 	{
-		setPopMenu_simple(num =>
+		setPopMenu_simple(answer =>
 		{
-			if (num == EPopUpEnum.YES)
+			if (answer == EPopUpEnum.YES)
 			{
 				ModelManager.SetCoroutine(ModelManager.MenuDataModel.BuyItem(itemParam.id, (UserItemParam res) =>
 				{
@@ -73,9 +73,9 @@ public class PopUpSelectMenu : MonoBehaviour
 		Close(EPopUpEnum.NO);
 	}
 
-	private void Close(EPopUpEnum num)
+	private void Close(EPopUpEnum answer)
 	{
 		Destroy(gameObject);
-		callback(num);
+		callback(answer);
 	}
 }

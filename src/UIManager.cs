@@ -23,7 +23,7 @@ public class UIManager : MonoBehaviour
 		{
 			if (instance == null)
 			{
-				GameObject obj = Instantiate(Resources.Load<GameObject>("UIManager")) as GameObject;
+				GameObject obj = Instantiate(Resources.Load<GameObject>("UIManager"));
 				obj.name = "UIManager";
 				instance = obj.GetComponent<UIManager>();
 			}
@@ -92,7 +92,7 @@ public class UIManager : MonoBehaviour
 	private static GameObject Create(string name, Transform parent)
 	{
 		GameObject prefab = Resources.Load<GameObject>(name);
-		GameObject obj = prefab != null ? Instantiate(prefab) as GameObject : new GameObject();
+		GameObject obj = prefab != null ? Instantiate(prefab) : new GameObject();
 		obj.name = name;
 		obj.transform.SetParent(parent, false);
 		return obj;
